@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Click handler that does nothing.
+/// </summary>
+public class ButtonClickSound : MonoBehaviour {
+
+	public void OnClick(){
+	}
+}

@@ -1,0 +1,2 @@
+public class PanelR4Simon : PanelMiniGameBase {
+}

@@ -1,0 +1,2 @@
+public class PanelR4SimonMulti : PanelMiniGameBase {
+}

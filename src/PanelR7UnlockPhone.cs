@@ -1,0 +1,2 @@
+public class PanelR7UnlockPhone : PanelMiniGameBase {
+}

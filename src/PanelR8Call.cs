@@ -1,0 +1,2 @@
+public class PanelR8Call : PanelMiniGameBase {
+}
