@@ -38,7 +38,7 @@ public class ItemCharacter : MonoBehaviour
         gameObject.SetActive(unlocked || ID == 0 || showLocked);
     }
 
-    public void Setup(int idSelected, int idChar, TypeItem type, int ID, AvatarManager avatarManager, bool showLocked)
+    public void Setup(int idSelected, int idChar, TypeItem type, int ID, AvatarManager avatarManager = null, bool showLocked = true)
     {
         typeItem = type;
         this.ID = ID;

@@ -83,7 +83,7 @@ public class MenuDirector : MonoBehaviour
 	public void SetMenuMusic ()
 	{
 		// The menu music is skipped only while the first tutorial sits on its finish panel.
-		if (!GameManager.Instance.tutorialDirector.isRunningFirst || GameManager.Instance.tutorialDirector.phase != TutorialDirector.PhaseTutorialFirst.FinishPanelView) 
+		if (!GameManager.Instance.tutorialDirector.isRunningFirst || GameManager.Instance.tutorialDirector.phase != TutorialDirector.TutorialPhase.Phase23) 
 			AudioManager.Instance.musicController.PMMenu ();
 	}
 

@@ -165,7 +165,7 @@ public class RewardItem : MonoBehaviour
         // ones see CanTap and do nothing.
         this.skeCardBack.state.Complete += this.OnCompleteBack;
         this.skeCardBack.skeleton.SetColor(new Color(1f, 1f, 1f, 0f));
-        List<CSCharacter> listCharacters = GameManager.Instance.characterDirector.listCharacters;
+        List<CharacterMainMenu> listCharacters = GameManager.Instance.characterDirector.listCharacters;
         if (element.typeItem == ButtonBuyItem.TypeButton.Items)
         {
             this.skeCard.skeleton.SetSkin("Beach");

@@ -116,7 +116,7 @@ public class RewardStandard : MonoBehaviour
     /// <summary>
     /// After 0.3 s this activates the object so the main coroutine can run on it.
     /// </summary>
-    public IEnumerator ShowReward(RewardStandard.RewardType type, int amountCoins, int amountGems, bool needTap)
+    public IEnumerator ShowReward(RewardStandard.RewardType type, int amountCoins, int amountGems = 0, bool needTap = false)
     {
         yield return new WaitForSeconds(0.3f);
         UnityEngine.Debug.Log("POR AQUI 3");

@@ -255,7 +255,7 @@ public class SoundController : MonoBehaviour {
         }
         
 		//ACHIEVMENT 2
-        public void PsAchievementB(float delay)
+        public void PsAchievementB(float delay = 0f)
         {
 			if(achievement_2!=null)
 			{
@@ -269,7 +269,7 @@ public class SoundController : MonoBehaviour {
         }
 
         //WIN SOUND FEEDBACK
-        public void PsWinFeedback(float timedelay)
+        public void PsWinFeedback(float timedelay = 0f)
         {
 			// Reuses the points source, delayed by timedelay seconds, so feedback can land after
 			// an animation.

@@ -1,0 +1,4 @@
+using UnityEngine;
+
+public class R1_Audio_Controller : MonoBehaviour {
+}

@@ -1,0 +1,4 @@
+using UnityEngine;
+
+public class R2_Audio_Controller : MonoBehaviour {
+}

@@ -1,0 +1,4 @@
+using UnityEngine;
+
+public class R3_Audio_Controller : MonoBehaviour {
+}

@@ -1,0 +1,4 @@
+using UnityEngine;
+
+public class R4_Audio_Controller : MonoBehaviour {
+}

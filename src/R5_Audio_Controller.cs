@@ -1,0 +1,4 @@
+using UnityEngine;
+
+public class R5_Audio_Controller : MonoBehaviour {
+}
