@@ -44,8 +44,8 @@ public static class Host
     }
 
     /// <summary>What an NGUI button does: OnClick on the object, or the handler it is wired to
-    /// ("Type.Method", with an argument: a number, a word, or the path of an object).</summary>
-    public static void Click(string path, string handler = null, string arg = null)
+    /// ("Type.Method", with the arguments set on the button: numbers, words, enum names or object paths).</summary>
+    public static void Click(string path, string handler = null, params string[] args)
     {
         GameObject go = Need(path);
         if (handler == null)
@@ -56,9 +56,9 @@ public static class Host
         string[] parts = handler.Split('.');
         MonoBehaviour target = FindHandler(go, parts[0]);
         MethodInfo method = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-            .First(m => m.Name == parts[1] && m.GetParameters().Length == (arg == null ? 0 : 1));
-        object value = arg == null ? null : Convert(arg, method.GetParameters()[0].ParameterType);
-        object result = method.Invoke(target, value == null ? null : new[] { value });
+            .First(m => m.Name == parts[1] && m.GetParameters().Length == args.Length);
+        ParameterInfo[] ps = method.GetParameters();
+        object result = method.Invoke(target, args.Select((a, i) => Convert(a, ps[i].ParameterType)).ToArray());
         if (result is System.Collections.IEnumerator) target.StartCoroutine((System.Collections.IEnumerator)result);
     }
 
@@ -179,7 +179,7 @@ public static class Host
         }
     }
 
-    /// <summary>The screen: each visible panel with the texts of its active labels.</summary>
+    /// <summary>The screen: each visible panel that shows text, with the texts of its active labels.</summary>
     public static string Show()
     {
         var sb = new StringBuilder();
@@ -188,8 +188,8 @@ public static class Host
             if (panel.alpha <= 0) continue;
             var texts = panel.GetComponentsInChildren<UILabel>()
                 .Where(l => NGUITools.FindInParents<UIPanel>(l.gameObject) == panel && !string.IsNullOrEmpty(l.text) && l.alpha > 0)
-                .Select(l => l.name + ": " + l.text.Replace("\n", " "));
-            sb.Append('[').Append(panel.name).Append("] ").Append(string.Join(" | ", texts)).Append('\n');
+                .Select(l => l.name + ": " + l.text.Replace("\n", " ")).ToList();
+            if (texts.Count > 0) sb.Append('[').Append(panel.name).Append("] ").Append(string.Join(" | ", texts)).Append('\n');
         }
         return sb.ToString().TrimEnd();
     }
@@ -204,7 +204,7 @@ public static class Host
             switch (w[0])
             {
                 case "wait": Wait(float.Parse(w[1], CultureInfo.InvariantCulture)); break;
-                case "click": Click(w[1], w.Length > 2 ? w[2] : null, w.Length > 3 ? w[3] : null); break;
+                case "click": Click(w[1], w.Length > 2 ? w[2] : null, w.Skip(3).ToArray()); break;
                 case "press": Press(w[1], w.Length < 3 || bool.Parse(w[2])); break;
                 case "dragui": DragUI(w[1], F(w, 2), F(w, 3)); break;
                 case "swipe": Swipe(w[1], (SwipeDirection)Enum.Parse(typeof(SwipeDirection), w[2], true)); break;

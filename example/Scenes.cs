@@ -5,7 +5,7 @@ using Spine.Unity;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
-public static class Scenes
+public static partial class Scenes
 {
     public static void Register()
     {
@@ -84,7 +84,23 @@ public static class Scenes
         menu.panelMainMenu.gameObject.SetActive(false);
         Build.Fill(menu, "scrollMainMenu");
         Menus(menu);
+        RunParts(menu, game);
+        Party(menu, multi);
+        Shop(menu);
+        Stage(menu, stage);
+        Profile(menu);
+        Settings(menu);
+        Tutorial(menu, tutorial);
     }
+
+    // The parts of the scene each group of jobs reads, in Scenes.<Group>.cs.
+    static partial void RunParts(MenuDirector menu, GameDirector game);
+    static partial void Party(MenuDirector menu, MultiGameDirector multi);
+    static partial void Shop(MenuDirector menu);
+    static partial void Stage(MenuDirector menu, StageDirector stage);
+    static partial void Profile(MenuDirector menu);
+    static partial void Settings(MenuDirector menu);
+    static partial void Tutorial(MenuDirector menu, TutorialDirector tutorial);
 
     /// <summary>The lists and inspector data of the menu panels.</summary>
     static void Menus(MenuDirector menu)
