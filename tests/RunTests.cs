@@ -1,0 +1,97 @@
+// The single-player run, pause and their tutorials (J04 to J07), and the rules they rest on.
+using UnityEngine;
+using Xunit;
+
+public class RunTests
+{
+    /// <summary>Play, 1 Player, then the difficulty button, as the player taps them; returns once the
+    /// first minigame's round runs.</summary>
+    static void StartRun(string difficulty)
+    {
+        Host.Click("buttonPlay", "PanelMainScreen.OnPlay");
+        Host.Wait(1);
+        Host.Click("buttonSingle", "PanelMainScreen.OnPlayer1");
+        Host.Wait(1);
+        Host.Click("button" + difficulty, "PanelMainScreen.On" + difficulty);
+        Host.Wait(2.5f);
+    }
+
+    /// <summary>Taps the tutorial's full-screen collider once each line has been read.</summary>
+    static void TapTutorial(int times)
+    {
+        for (int i = 0; i < times; i++)
+        {
+            Host.Wait(1.5f);
+            Host.Click("mainCollider", "PanelTutorial.OnTapTutorial");
+        }
+        Host.Wait(1.5f);
+    }
+
+    [Fact]
+    public void J05_PauseFreezesTheRoundThenResumesOrGoesHome() => Sandbox.Run(() =>
+    {
+        Play.Start();
+        StartRun("Easy");
+        UISlider bar = Object.FindObjectOfType<PanelInfoGameSingle>().gameBarTime.timeBar;
+        Host.Click("buttonPause", "PanelInfoGameBase.OnPause");
+        float frozen = bar.value;
+        Host.Wait(3);
+        Assert.Equal(0f, Time.timeScale);
+        Assert.Equal(frozen, bar.value);
+        Assert.Equal(1f, Object.FindObjectOfType<PanelPause>().panel.alpha);
+
+        Host.Click("panelPause", "PanelPause.OnPlay");
+        Host.Wait(1);
+        Assert.False(GameManager.Instance.isPaused);
+        Assert.True(bar.value < frozen);
+
+        Host.Click("buttonPause", "PanelInfoGameBase.OnPause");
+        Host.Click("panelPause", "PanelPause.OnHome");
+        Host.Wait(2);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.False(GameManager.Instance.isPaused);
+        Assert.True(GameManager.Instance.gameDirector.currentMiniGame == null);
+        Assert.True(GameManager.Instance.menuDirector.panelMainMenu.gameObject.activeSelf);
+    });
+
+    [Fact]
+    public void J06_FirstGameOverTeachesGemsAndBuysALife() => Sandbox.Run(() =>
+    {
+        Play.FinishTutorials();
+        PlayerPrefs.SetInt("CURRENT_TUTORIAL_GEMS_PHASE", 0);
+        Host.Boot();
+        StartRun("Easy");
+        Host.Wait(60);
+        Assert.True(GameManager.Instance.tutorialDirector.isRunningGems);
+        TapTutorial(6);
+        Assert.Equal(15, GameManager.Instance.playerDirector.gems);
+        Host.Click("buttonUseGem", "PanelTutorial.OnSpecialTaps");
+        Host.Wait(1);
+        Assert.Equal(10, GameManager.Instance.playerDirector.gems);
+        Assert.Equal((int)TutorialDirector.TutorialGemsPhase.Finished, PlayerPrefs.GetInt("CURRENT_TUTORIAL_GEMS_PHASE", 0));
+        Assert.Equal(GameDirector.TypeFinishGame.Try, GameManager.Instance.gameDirector.typeFinishGame);
+        Host.Wait(4);
+        Assert.True(GameManager.Instance.gameDirector.currentMiniGame != null);
+    });
+
+    [Fact]
+    public void J07_MediumUnlockedTeachesDifficultyOnPlay() => Sandbox.Run(() =>
+    {
+        Play.FinishTutorials();
+        PlayerPrefs.SetInt("CURRENT_TUTORIAL_MEDIUM_PHASE", 0);
+        PlayerPrefs.SetInt("PLAYER_MAXLEVEL_EASY", BalanceManager.maxLevelEasyUnlockMedium);
+        Host.Boot();
+        Host.Click("buttonPlay", "PanelMainScreen.OnPlay");
+        Assert.True(GameManager.Instance.tutorialDirector.isRunningMedium);
+        TapTutorial(2);
+        Host.Click("button1Player", "PanelTutorial.OnSpecialTaps");
+        TapTutorial(2);
+        Assert.Equal((int)TutorialDirector.TutorialMediumPhase.Finished, PlayerPrefs.GetInt("CURRENT_TUTORIAL_MEDIUM_PHASE", 0));
+        PanelMainScreen screen = GameManager.Instance.menuDirector.panelMainMenu.panelMainMenuButtons.mainScreen;
+        Assert.Equal(Vector3.one, screen.buttonMedium.transform.localScale);
+        Assert.Equal("ModeNormal", screen.iconMedium.spriteName);
+        Host.Click("buttonMedium", "PanelMainScreen.OnMedium");
+        Host.Wait(2.5f);
+        Assert.Equal(2, GameManager.Instance.gameDirector.currentMiniGame.difficultyLevel);
+    });
+}
