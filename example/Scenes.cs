@@ -126,6 +126,19 @@ public static partial class Scenes
             achievements.listAchievements.Add(a);
         }
 
+        // The pop-up: one widget per TypePanel, in its order, each holding its own parts; hidden until shown.
+        PanelShowMessage message = menu.panelShowMessage;
+        message.listPanels = new List<UIWidget>();
+        foreach (string type in System.Enum.GetNames(typeof(PanelShowMessage.TypePanel)))
+            message.listPanels.Add(Build.Add<UIWidget>(type, message.transform));
+        message.labMessage.transform.SetParent(message.listPanels[0].transform, false);
+        foreach (ItemShop item in new[] { message.item1, message.item2, message.item3 })
+            item.transform.SetParent(message.listPanels[1].transform, false);
+        message.widgetChangeLanguage.transform.SetParent(message.listPanels[3].transform, false);
+        message.widgetAchievement.transform.SetParent(message.listPanels[5].transform, false);
+        message.widgetCostumes.transform.SetParent(message.listPanels[6].transform, false);
+        message.gameObject.SetActive(false);
+
         PanelCollectionScreen album = menu.panelMainMenu.panelMainMenuButtons.collectionScreen;
         album.tabRam.name = "Tab0";
         album.listSingleMinigame = Build.Many<ItemMiniGame>("Single", album.transform, 8);
