@@ -65,6 +65,7 @@ public class RunTests
         Assert.True(GameManager.Instance.tutorialDirector.isRunningGems);
         TapTutorial(6);
         Assert.Equal(15, GameManager.Instance.playerDirector.gems);
+        Host.Wait(1);
         Host.Click("buttonUseGem", "PanelTutorial.OnSpecialTaps");
         Host.Wait(1);
         Assert.Equal(10, GameManager.Instance.playerDirector.gems);
