@@ -16,6 +16,19 @@ public class RunTests
         Host.Wait(2.5f);
     }
 
+    /// <summary>Runs the game until done holds, for at most a minute.</summary>
+    static void Until(System.Func<bool> done)
+    {
+        for (int frame = 0; frame < 30 * 60 && !done(); frame++) UnityEngine.FrameLoop.Step();
+        Assert.True(done());
+    }
+
+    /// <summary>What each heart of the finish panel plays.</summary>
+    static string[] Hearts(GameDirector game)
+    {
+        return game.panelGameScene.panelFinishGame.listHearts.ConvertAll(h => h.heart.state.GetCurrent(0).Animation.name).ToArray();
+    }
+
     /// <summary>Taps the tutorial's full-screen collider once each line has been read.</summary>
     static void TapTutorial(int times)
     {
@@ -61,8 +74,7 @@ public class RunTests
         PlayerPrefs.SetInt("CURRENT_TUTORIAL_GEMS_PHASE", 0);
         Host.Boot();
         StartRun("Easy");
-        Host.Wait(60);
-        Assert.True(GameManager.Instance.tutorialDirector.isRunningGems);
+        Until(() => GameManager.Instance.tutorialDirector.isRunningGems);
         TapTutorial(6);
         Assert.Equal(15, GameManager.Instance.playerDirector.gems);
         Host.Wait(1);
@@ -94,5 +106,62 @@ public class RunTests
         Host.Click("buttonMedium", "PanelMainScreen.OnMedium");
         Host.Wait(2.5f);
         Assert.Equal(2, GameManager.Instance.gameDirector.currentMiniGame.difficultyLevel);
+    });
+
+    [Fact]
+    public void J04_RunLosesLivesThenContinuesWithGemsAndGoesHome() => Sandbox.Run(() =>
+    {
+        Play.FinishTutorials();
+        PlayerPrefs.SetInt("PLAYER_GEMS", 7);
+        Host.Boot();
+        StartRun("Easy");
+        GameDirector game = GameManager.Instance.gameDirector;
+        Assert.Equal(1, game.currentMiniGame.difficultyLevel);
+        Host.Wait(14);
+        Assert.Equal(GameDirector.TypeFinishGame.Lose, game.typeFinishGame);
+        Assert.Equal(new[] { "FallLook", "FallLook", "Fall" }, Hearts(game));
+        PanelGameOver over = game.panelGameScene.panelGameOver;
+        Until(() => over.gameObject.activeInHierarchy);
+        Assert.Equal("7", over.labGems.text);
+
+        Host.Click("panelGameOver", "PanelGameOver.OnLife");
+        Assert.Equal(2, GameManager.Instance.playerDirector.gems);
+        Assert.Equal(new[] { "Life", "Empty", "Empty" }, Hearts(game));
+        Host.Wait(4);
+        Assert.True(game.currentMiniGame != null);
+        Until(() => over.gameObject.activeInHierarchy);
+        Host.Click("panelGameOver", "PanelGameOver.OnLife");
+        Assert.Equal(2, GameManager.Instance.playerDirector.gems);
+        Assert.True(GameManager.Instance.menuDirector.panelShowMessage.listPanels[(int)PanelShowMessage.TypePanel.BuyMessage].gameObject.activeInHierarchy);
+
+        Host.Click("panelGameOver", "PanelGameOver.OnHome");
+        Host.Wait(2);
+        Assert.True(GameManager.Instance.menuDirector.panelMainMenu.gameObject.activeSelf);
+        Assert.Equal(1, PlayerPrefs.GetInt("PLAYER_GAMES_PLAYED", 0));
+    });
+
+    [Fact]
+    public void WinsInARowPayTheStreakRaiseTheLevelToFiveAndKeepTheBest() => Sandbox.Run(() =>
+    {
+        Play.FinishTutorials();
+        PlayerPrefs.SetInt("PLAYER_MAXLEVEL_MEDIUM", BalanceManager.maxLevelMediumUnlockHard);
+        Host.Boot();
+        StartRun("Hard");
+        GameDirector game = GameManager.Instance.gameDirector;
+        int[] levels = { 4, 5, 5 };
+        for (int streak = 0; streak < 3; streak++)
+        {
+            for (int win = 0; win < 5; win++)
+            {
+                EventsManager.CastFinishGame(Structs.ResultGame.Success);
+                Host.Wait(4);
+            }
+            Assert.Equal(levels[streak], GameManager.Instance.currentDifficultyLevel);
+            Assert.Equal(streak + 1, game.numRewards);
+        }
+        Assert.Equal(new[] { "Idle1", "Idle2", "Idle3" }, Hearts(game));
+        Assert.Equal(10 + 20 + 30, GameManager.Instance.playerDirector.happiness);
+        Assert.Equal(15, PlayerPrefs.GetInt("PLAYER_MAXLEVEL_HARD", 0));
+        Assert.True(game.bestRecordPopupShowed);
     });
 }
