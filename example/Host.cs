@@ -69,8 +69,11 @@ public static class Host
             foreach (MonoBehaviour b in t.GetComponents<MonoBehaviour>())
                 for (Type k = b.GetType(); k != null; k = k.BaseType)
                     if (k.Name == typeName) return b;
-        foreach (MonoBehaviour b in UnityEngine.Object.FindObjectsOfType<MonoBehaviour>())
-            if (b.GetType().Name == typeName) return b;
+        // A button may be wired to a script elsewhere in the scene, inactive ones included (not prefabs).
+        foreach (GameObject root in SceneManager.GetActiveScene().GetRootGameObjects())
+            if (root.name != "Prefabs")
+                foreach (MonoBehaviour b in root.GetComponentsInChildren<MonoBehaviour>(true))
+                    if (b.GetType().Name == typeName) return b;
         throw new ArgumentException("no " + typeName + " for " + go.name);
     }
 

@@ -137,6 +137,7 @@ public static partial class Scenes
         message.widgetChangeLanguage.transform.SetParent(message.listPanels[3].transform, false);
         message.widgetAchievement.transform.SetParent(message.listPanels[5].transform, false);
         message.widgetCostumes.transform.SetParent(message.listPanels[6].transform, false);
+        message.gameObject.AddComponent<UIPanel>();
         message.gameObject.SetActive(false);
 
         PanelCollectionScreen album = menu.panelMainMenu.panelMainMenuButtons.collectionScreen;

@@ -13,17 +13,21 @@ public static class Sandbox
 {
     /// <summary>Runs body (a lambda with no captures) in a new load; data names the data folder, so two
     /// runs on one folder are two starts of the game on one device.</summary>
-    public static void Run(Action body, string data = null)
+    public static void Run(Action body, string data = null) { Run(body.Method, null, data); }
+
+    /// <summary>The same for a body that takes the values of a theory's case.</summary>
+    public static void Run(Action<string[]> body, params string[] values) { Run(body.Method, new object[] { values }, null); }
+
+    static void Run(MethodInfo method, object[] args, string data)
     {
         bool own = data == null;
         data = data ?? NewFolder();
         Environment.SetEnvironmentVariable("GAME_DATA_PATH", data);
         try
         {
-            MethodInfo method = body.Method;
             Assembly copy = new Context().LoadFromAssemblyPath(method.Module.Assembly.Location);
             MethodBase run = copy.ManifestModule.ResolveMethod(method.MetadataToken);
-            run.Invoke(run.IsStatic ? null : Activator.CreateInstance(run.DeclaringType, true), null);
+            run.Invoke(run.IsStatic ? null : Activator.CreateInstance(run.DeclaringType, true), args);
         }
         catch (TargetInvocationException e)
         {
