@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using SmartLocalization;
 
 public class FriendsManager : MonoBehaviour {
@@ -27,7 +28,8 @@ public class FriendsManager : MonoBehaviour {
 		if (GameManager.Instance.facebookDirector.friends != null) {
 			Debug.Log (GameManager.Instance.facebookDirector.friends.Count);
 			int counter = 1;
-			foreach (string key in GameManager.Instance.facebookDirector.friends.Keys) {
+			// Highest score first: the dictionary keeps the order in which players were first seen.
+			foreach (string key in GameManager.Instance.facebookDirector.friends.Keys.OrderByDescending (k => GameManager.Instance.facebookDirector.friends [k].score)) {
 				Debug.Log (key);
 				FriendItem tempFriend = Instantiate (friendItemPrefab, scroll.transform, false);
 				tempFriend.Setup (key, counter);

@@ -141,6 +141,7 @@ public class PanelSettings : MonoBehaviour
     {
         AudioManager.Instance.soundController.PsUiTouch();
         GameManager.Instance.isNotificationsOn = !GameManager.Instance.isNotificationsOn;
+        PlayerPrefsX.SetBool("NOTIFICATION_ACTIVE", GameManager.Instance.isNotificationsOn);
         SetButtons();
         AnaliticsManager.NotificationsButton(GameManager.Instance.isNotificationsOn);
     }
