@@ -59,6 +59,9 @@ public static partial class Scenes
         stage.currentStage = Build.Add<Stage>("Stage", stage.transform);
         stage.currentStage.listItems = new List<ItemStage>();
 
+        // FacebookDirector registers in its Start, which must come before TutorialDirector's: resuming the
+        // first tutorial changes the happiness total, whose setter submits the score through it.
+        Build.Fill(Build.Add<FacebookDirector>("FacebookDirector", null));
         var tutorial = Build.Fill(Build.Add<TutorialDirector>("TutorialDirector", null));
 
         var ui = Build.Obj("UIDirector", null, typeof(UIRoot), typeof(GameDirector), typeof(MultiGameDirector));
@@ -74,7 +77,6 @@ public static partial class Scenes
         Build.Fill(audio.GetComponent<SoundController>());
         Build.Fill(audio.GetComponent<MusicController>());
         Build.Fill(Build.Add<PurchaseDirector>("PurchaseDirector", null));
-        Build.Fill(Build.Add<FacebookDirector>("FacebookDirector", null));
         Build.Fill(Build.Add<PlaneDirector>("PlaneDirector", beach.transform));
 
         var menu = Build.Add<MenuDirector>("MenuDirector", ui.transform);

@@ -1,5 +1,7 @@
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using System;
+using System.Reflection;
 
 public static class EventsManager {
 
@@ -22,6 +24,24 @@ public static class EventsManager {
 	public static Action<Structs.ResultGame> OnEndGame;
 	public static Action OnEndBarTime;
 	public static Action<bool> OnPauseGame;
+
+	// The handlers of the objects a scene load destroyed go with them, since these fields outlive
+	// the scene (the debug switches reload GameFinal).
+	static EventsManager(){
+		SceneManager.sceneLoaded += (scene, mode) => DropDestroyed ();
+	}
+
+	static void DropDestroyed(){
+		foreach (FieldInfo field in typeof(EventsManager).GetFields (BindingFlags.Public | BindingFlags.Static)) {
+			Delegate handlers = (Delegate)field.GetValue (null);
+			if (handlers == null)
+				continue;
+			foreach (Delegate h in handlers.GetInvocationList ())
+				if (h.Target is UnityEngine.Object && (UnityEngine.Object)h.Target == null)
+					handlers = Delegate.Remove (handlers, h);
+			field.SetValue (null, handlers);
+		}
+	}
 
 	// Each cast copies the delegate first, since handlers often remove themselves while it runs.
 	public static void CastActiveProfileAlert(){

@@ -91,6 +91,8 @@ public static class SaveLoadProfiles
 
     public static void LoadAll()
     {
+        // The list outlives a reload of the scene, which loads every profile again.
+        SaveLoadProfiles.listProfiles.Clear();
         int amount = PlayerPrefs.GetInt("AmountProfiles", 0);
         for (int i = 0; i < amount; i++)
         {

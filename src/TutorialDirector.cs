@@ -764,6 +764,7 @@ public class TutorialDirector : MonoBehaviour
     {
         canTap = false;
         panelTutorial.skeFinger.gameObject.SetActive(false);
+        panelTutorial.buttonStage.SetActive(false);
         foreach (CharacterMainMenu m in GameManager.Instance.characterDirector.listCharacters)
         {
             m.gameObject.SetActive(false);

@@ -1,5 +1,5 @@
 // Stand-in for the Unity player loop. FrameLoop is the stand-in's own API (with SceneManager.RegisterBuilder):
-// one Step() is one frame of 1/30 s. It runs Start, FixedUpdate, Update, Invoke, coroutines, LateUpdate,
+// one Step() is one frame of 1/30 s. It runs Start, FixedUpdate, Update, Invoke, coroutines, LateUpdate, OnGUI,
 // end-of-frame coroutines, then the pending destroys and scene loads.
 using System;
 using System.Collections;
@@ -53,6 +53,7 @@ namespace UnityEngine
             RunRoutines(false);
             SceneManagement.SceneManager.Progress();
             Broadcast("LateUpdate");
+            Broadcast("OnGUI");
             RunRoutines(true);
             pastEndOfFrame = true;
             foreach (Pending p in destroys.ToArray())

@@ -16,6 +16,11 @@ namespace UnityEngine
     }
 }
 
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
+}
+
 namespace UnityEngine.SceneManagement
 {
     public enum LoadSceneMode { Single, Additive }
@@ -38,6 +43,9 @@ namespace UnityEngine.SceneManagement
         static AsyncOperation loadingAsync;
 
         public static void RegisterBuilder(string name, Action build) { builders[name] = build; }
+
+        /// <summary>Raised once a loaded scene's objects are awake, before their Start.</summary>
+        public static event Events.UnityAction<Scene, LoadSceneMode> sceneLoaded;
 
         public static Scene GetActiveScene() { return new Scene { name = active }; }
 
@@ -81,6 +89,7 @@ namespace UnityEngine.SceneManagement
                 loadingAsync = null;
             }
             FrameLoop.WakeAll();
+            if (sceneLoaded != null) sceneLoaded(GetActiveScene(), LoadSceneMode.Single);
         }
     }
 }
