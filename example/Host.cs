@@ -217,6 +217,7 @@ public static class Host
                 case "up": FingerUp(w[1]); break;
                 case "collide": case "trigger": case "collide2d": case "trigger2d":
                     Contact(w[0], w[1], w[2], w.Length > 3 ? w[3] : "enter"); break;
+                case "type": Need(w[1]).GetComponent<UIInput>().value = string.Join(" ", w.Skip(2)); break;
                 case "show": return Show();
                 default: return "unknown command " + w[0];
             }

@@ -77,7 +77,7 @@ public static partial class Scenes
         Build.Fill(audio.GetComponent<SoundController>());
         Build.Fill(audio.GetComponent<MusicController>());
         Build.Fill(Build.Add<PurchaseDirector>("PurchaseDirector", null));
-        Build.Fill(Build.Add<PlaneDirector>("PlaneDirector", beach.transform));
+        Build.Fill(Build.Add<PlaneDirector>("PlaneDirector", ui.transform));
 
         var menu = Build.Add<MenuDirector>("MenuDirector", ui.transform);
         menu.mainCameraBackground = cameraMain;

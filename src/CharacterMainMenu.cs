@@ -24,13 +24,11 @@ public class CharacterMainMenu : MonoBehaviour {
 		idAcc = PlayerPrefs.GetInt (codeChar + "_IDACCESORY", 0);
 		character.Setup (idCharacter);
 		character.ChangeSkin (idOutfit, idHead, idAcc);
-		// Subscribed in Start but removed in OnDisable, so a disable and re-enable leaves this
-		// unsubscribed.
 		EventsManager.OnChangeCharacter += Change;
 		widgetText.gameObject.SetActive (false);
 	}
 
-	void OnDisable(){
+	void OnDestroy(){
 		EventsManager.OnChangeCharacter -= Change;
 	}
 

@@ -517,16 +517,16 @@ public class MultiGameDirector : MonoBehaviour
         int pointsToWin = 10 + GameManager.Instance.currentDifficultyLevel * 10;
         int pointsToLose = -5 * GameManager.Instance.currentDifficultyLevel;
 
-        // Two-player modes score both players on Success or Lose; Single compares against the
-        // given win and lose results.
-        if ((GameManager.Instance.modeGame != Structs.ModeGame.Single && result == Structs.ResultGame.Success)
-            || (GameManager.Instance.modeGame == Structs.ModeGame.Single && result == resultWin))
+        // Single and Coop score on Success or Lose; Versus compares against the given win and lose
+        // results.
+        if ((GameManager.Instance.modeGame != Structs.ModeGame.Versus && result == Structs.ResultGame.Success)
+            || (GameManager.Instance.modeGame == Structs.ModeGame.Versus && result == resultWin))
         {
             this.listProfilesPlayers[idProfile].lastMinigamePoints = pointsToWin;
             this.listProfilesPlayers[idProfile].currentRoundGamePoints += pointsToWin;
         }
-        else if ((GameManager.Instance.modeGame != Structs.ModeGame.Single && result == Structs.ResultGame.Lose)
-            || (GameManager.Instance.modeGame == Structs.ModeGame.Single && result == resultLose))
+        else if ((GameManager.Instance.modeGame != Structs.ModeGame.Versus && result == Structs.ResultGame.Lose)
+            || (GameManager.Instance.modeGame == Structs.ModeGame.Versus && result == resultLose))
         {
             this.listProfilesPlayers[idProfile].lastMinigamePoints = pointsToLose;
             this.listProfilesPlayers[idProfile].currentRoundGamePoints += pointsToLose;

@@ -142,6 +142,8 @@ public class PlaneDirector : MonoBehaviour
 
     void ActivePlane()
     {
+        // A hide still pending from Start would take the plane away again at once.
+        StopAllCoroutines();
         this.isActive = true;
         this.plane.SetActive(true);
         AudioManager.Instance.soundController.PsAirplane(true);
