@@ -134,11 +134,14 @@ public static class Host
         Gesture(go, "OnTap", new TapGesture { Selection = go, StartSelection = go, Position = ScreenPoint(go), Raycast = Hit(go) });
     }
 
-    /// <summary>One drag event over the object (Started, Updated or Ended).</summary>
-    public static void Drag(string path, ContinuousGesturePhase phase)
+    /// <summary>One drag event over the object (Started, Updated or Ended), the finger at point (in the
+    /// world) or on the object.</summary>
+    public static void Drag(string path, ContinuousGesturePhase phase, Vector3? point = null)
     {
         GameObject go = Need(path);
-        Gesture(go, "OnDrag", new DragGesture { Selection = go, StartSelection = go, Phase = phase, Position = ScreenPoint(go), Raycast = Hit(go) });
+        ScreenRaycastData hit = Hit(go);
+        if (point != null) hit.Hit3D.point = point.Value;
+        Gesture(go, "OnDrag", new DragGesture { Selection = go, StartSelection = go, Phase = phase, Position = ScreenPoint(go), Raycast = hit });
     }
 
     public static void FingerDown(string path)
@@ -212,7 +215,8 @@ public static class Host
                 case "dragui": DragUI(w[1], F(w, 2), F(w, 3)); break;
                 case "swipe": Swipe(w[1], (SwipeDirection)Enum.Parse(typeof(SwipeDirection), w[2], true)); break;
                 case "tap": Tap(w[1]); break;
-                case "drag": Drag(w[1], (ContinuousGesturePhase)Enum.Parse(typeof(ContinuousGesturePhase), w[2], true)); break;
+                case "drag": Drag(w[1], (ContinuousGesturePhase)Enum.Parse(typeof(ContinuousGesturePhase), w[2], true),
+                    w.Length > 5 ? new Vector3(F(w, 3), F(w, 4), F(w, 5)) : (Vector3?)null); break;
                 case "down": FingerDown(w[1]); break;
                 case "up": FingerUp(w[1]); break;
                 case "collide": case "trigger": case "collide2d": case "trigger2d":
