@@ -29,7 +29,6 @@ public static partial class Scenes
 
         // The popup's achievement panel: a 64x64 share picture with the avatar stamped at (16, 16), and its title.
         PanelShowMessage popup = menu.panelShowMessage;
-        if (popup.GetComponent<UIPanel>() == null) popup.gameObject.AddComponent<UIPanel>();
         Transform shared = popup.listPanels[(int)PanelShowMessage.TypePanel.Achievement].transform;
         popup.widgetAchievement.imageShareLocal = new Texture2D(64, 64) { name = "ShareAchievement" };
         popup.widgetAchievement.posX = popup.widgetAchievement.posY = 16;

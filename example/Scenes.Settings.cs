@@ -27,7 +27,6 @@ public static partial class Scenes
             Build.Obj(name, settings.transform, typeof(BoxCollider));
 
         PanelShowMessage popup = menu.panelShowMessage;
-        if (popup.GetComponent<UIPanel>() == null) popup.gameObject.AddComponent<UIPanel>();
         foreach (string code in new[] { "en", "es" })
         {
             var item = Build.Add<ItemLanguage>("Language_" + code, popup.widgetChangeLanguage.transform);

@@ -12,15 +12,6 @@ public class MenuTests
 
     static PanelMainMenuButtons Buttons { get { return GameManager.Instance.menuDirector.panelMainMenu.panelMainMenuButtons; } }
 
-    /// <summary>Runs body in a fresh game with a theory's values at hand (Args()), as its lambda captures nothing.</summary>
-    static void Run(Action body, params object[] values)
-    {
-        Environment.SetEnvironmentVariable("MENU_ARGS", string.Join("|", values));
-        Sandbox.Run(body);
-    }
-
-    static string[] Args() { return Environment.GetEnvironmentVariable("MENU_ARGS").Split('|'); }
-
     static string Label(string path) { return Host.Find(path).GetComponent<UILabel>().text; }
 
     /// <summary>What the console shows while the game runs that long.</summary>
@@ -161,27 +152,25 @@ public class MenuTests
     [InlineData("CURRENT_TUTORIAL_ACC_PHASE", 7, 10, null)]
     [InlineData("CURRENT_TUTORIAL_MEDIUM_PHASE", 6, 0, null)]
     [InlineData("CURRENT_TUTORIAL_MEDIUM_PHASE", 7, 8, null)]
-    public void SavedTutorialPhaseResumesAtASafePoint(string key, int saved, int resumed, string text) => Run(() =>
+    public void SavedTutorialPhaseResumesAtASafePoint(string key, int saved, int resumed, string text) => Sandbox.Run(args =>
     {
-        string[] args = Args();
         Play.FinishTutorials();
         PlayerPrefs.SetInt(args[0], int.Parse(args[1]));
         Host.Boot();
         Host.Wait(3);
         Assert.Equal(int.Parse(args[2]), PlayerPrefs.GetInt(args[0]));
         string screen = Host.Show();
-        if (args[3] == "") Assert.DoesNotContain("[PanelTutorial]", screen);
+        if (args[3] == null) Assert.DoesNotContain("[PanelTutorial]", screen);
         else Assert.Contains("[PanelTutorial] labText: " + args[3], screen);
-    }, key, saved, resumed, text);
+    }, key, saved.ToString(), resumed.ToString(), text);
 
     // Holding skip for 1.4 s ends the tutorial; before the gift (Phase26) it also grants the tutorial's happiness
     // and gift, so the gift is had once either way. A hold released early restarts the fill.
     [Theory]
     [InlineData(0, Phase.Phase2)]
     [InlineData(30, Phase.Phase27)]
-    public void HoldingSkipEndsTheTutorialWithTheGiftOnce(int saved, Phase skipAt) => Run(() =>
+    public void HoldingSkipEndsTheTutorialWithTheGiftOnce(int saved, Phase skipAt) => Sandbox.Run(args =>
     {
-        string[] args = Args();
         PlayerPrefs.SetInt("CURRENT_TUTORIAL_PHASE", int.Parse(args[0]));
         Host.Boot();
         PlayTutorial((Phase)Enum.Parse(typeof(Phase), args[1]));
@@ -198,7 +187,7 @@ public class MenuTests
         Assert.Equal(100, PlayerPrefs.GetInt("PLAYER_HAPPINESS_EARNED"));
         Assert.StartsWith("[PanelMainMenu] labGems: 0 | labHappiness: 0", Host.Show());
         Assert.Null(Host.Find("PanelTutorial/mainCollider"));
-    }, saved, skipAt);
+    }, saved.ToString(), skipAt.ToString());
 
     [Fact]
     public void TapsWaitForTheBubbleAndALostLastGameIsConsoled() => Sandbox.Run(() =>

@@ -24,16 +24,6 @@ public class ProfileTests
 
     static string Label(string path) { return Shown(path) ? Host.Find(path).GetComponent<UILabel>().text : ""; }
 
-    /// <summary>Runs body in a sandbox with a theory's values, which reach it through the environment (its
-    /// lambda captures nothing).</summary>
-    static void Case(string values, Action body)
-    {
-        Environment.SetEnvironmentVariable("PROFILE_CASE", values);
-        try { Sandbox.Run(body); } finally { Environment.SetEnvironmentVariable("PROFILE_CASE", null); }
-    }
-
-    static string[] Values { get { return Environment.GetEnvironmentVariable("PROFILE_CASE").Split('|'); } }
-
     static string Logged(Action action)
     {
         TextWriter old = Console.Out;
@@ -174,23 +164,19 @@ public class ProfileTests
     [InlineData(12, 1, "", true, "10")]
     [InlineData(12, 2, "", true, "20")]
     [InlineData(12, 3, "", false, "")]
-    public void AchievementRowShowsItsFirstUnclaimedStage(int games, int claimed, string progress, bool claim, string reward)
+    public void AchievementRowShowsItsFirstUnclaimedStage(int games, int claimed, string progress, bool claim, string reward) => Sandbox.Run(c =>
     {
-        Case(games + "|" + claimed + "|" + progress + "|" + claim + "|" + reward, () =>
-        {
-            string[] c = Values;
-            int claimed = int.Parse(c[1]);
-            Save("PLAYER_GAMES_PLAYED", int.Parse(c[0]));
-            for (int n = 1; n <= claimed; n++) Save("ACHIEVEMENT_1_PHASE" + n + "_COLLECTED", 1);
-            Play.Start();
-            OpenAchievements();
-            Assert.Equal(c[2], Label("Achievement1/progress/labProgress"));
-            Assert.Equal(bool.Parse(c[3]), Shown("Achievement1/buttonClaim"));
-            Assert.Equal(c[4], Label("Achievement1/labAmountReward"));
-            Assert.Equal(claimed == 3, Shown("Achievement1/achievmenetCompleted"));
-            Assert.Equal("AC1_" + Math.Min(claimed + 1, 3), Host.Find("Achievement1/icon").GetComponent<UISprite>().spriteName);
-        });
-    }
+        int claimed = int.Parse(c[1]);
+        Save("PLAYER_GAMES_PLAYED", int.Parse(c[0]));
+        for (int n = 1; n <= claimed; n++) Save("ACHIEVEMENT_1_PHASE" + n + "_COLLECTED", 1);
+        Play.Start();
+        OpenAchievements();
+        Assert.Equal(c[2], Label("Achievement1/progress/labProgress"));
+        Assert.Equal(bool.Parse(c[3]), Shown("Achievement1/buttonClaim"));
+        Assert.Equal(c[4], Label("Achievement1/labAmountReward"));
+        Assert.Equal(claimed == 3, Shown("Achievement1/achievmenetCompleted"));
+        Assert.Equal("AC1_" + Math.Min(claimed + 1, 3), Host.Find("Achievement1/icon").GetComponent<UISprite>().spriteName);
+    }, games.ToString(), claimed.ToString(), progress, claim.ToString(), reward);
 
     [Fact]
     public void ClaimsGoInStageOrderEachPayingItsOwnRewardAndAvatar() => Sandbox.Run(() =>
@@ -215,18 +201,15 @@ public class ProfileTests
     [Theory]
     [InlineData("AC1_1", 1)]
     [InlineData("", 0)]
-    public void AchievementsTutorialWaitsForTheDefaultAvatarAndAClaimableFirstAchievement(string avatar, int games)
+    public void AchievementsTutorialWaitsForTheDefaultAvatarAndAClaimableFirstAchievement(string avatar, int games) => Sandbox.Run(v =>
     {
-        Case(avatar + "|" + games, () =>
-        {
-            Play.FinishTutorials();
-            Save("CURRENT_TUTORIAL_ACHIEV_PHASE", 0, "PLAYER_GAMES_PLAYED", int.Parse(Values[1]));
-            if (Values[0] != "") Save("AVATAR_SELECTED", Values[0]);
-            Host.Boot();
-            Assert.False(GameManager.Instance.tutorialDirector.isRunningAchiev);
-            Assert.False(Shown(Guide("mainCollider")));
-        });
-    }
+        Play.FinishTutorials();
+        Save("CURRENT_TUTORIAL_ACHIEV_PHASE", 0, "PLAYER_GAMES_PLAYED", int.Parse(v[1]));
+        if (v[0] != "") Save("AVATAR_SELECTED", v[0]);
+        Host.Boot();
+        Assert.False(GameManager.Instance.tutorialDirector.isRunningAchiev);
+        Assert.False(Shown(Guide("mainCollider")));
+    }, avatar, games.ToString());
 
     [Fact]
     public void ComingHomeRechecksTheAchievementsForTheBadgeAndTheTutorial() => Sandbox.Run(() =>

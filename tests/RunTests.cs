@@ -114,9 +114,17 @@ public class RunTests
         Play.FinishTutorials();
         PlayerPrefs.SetInt("PLAYER_GEMS", 7);
         Host.Boot();
+        // This seed shuffles B2FindBit to the front of the unlocked minigames.
+        Random.InitState(2);
         StartRun("Easy");
         GameDirector game = GameManager.Instance.gameDirector;
         Assert.Equal(1, game.currentMiniGame.difficultyLevel);
+        Transform look = System.Array.Find(Object.FindObjectsOfType<B2Character>(), c => c.isCorrect).transform;
+        Host.Click(look.parent.name + "/" + look.name);
+        Host.Wait(4);
+        Assert.Equal(GameDirector.TypeFinishGame.Success, game.typeFinishGame);
+        Assert.Equal(1, PlayerPrefs.GetInt("PLAYER_MAXLEVEL_EASY", 0));
+        Until(() => game.currentMiniGame != null);
         Host.Wait(14);
         Assert.Equal(GameDirector.TypeFinishGame.Lose, game.typeFinishGame);
         Assert.Equal(new[] { "FallLook", "FallLook", "Fall" }, Hearts(game));
@@ -137,6 +145,7 @@ public class RunTests
         Host.Click("panelGameOver", "PanelGameOver.OnHome");
         Host.Wait(2);
         Assert.True(GameManager.Instance.menuDirector.panelMainMenu.gameObject.activeSelf);
+        Assert.Equal(1, PlayerPrefs.GetInt("PLAYER_LASTLEVEL_EASY", 0));
         Assert.Equal(1, PlayerPrefs.GetInt("PLAYER_GAMES_PLAYED", 0));
     });
 

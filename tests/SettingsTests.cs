@@ -38,15 +38,6 @@ public class SettingsTests
         return FB.Account;
     }
 
-    // Theory values reach the sandboxed body through the environment: a lambda there captures nothing.
-    static string Case(int i) { return Environment.GetEnvironmentVariable("SETTINGS_CASE").Split('|')[i]; }
-
-    static void RunCase(Action body, params object[] values)
-    {
-        Environment.SetEnvironmentVariable("SETTINGS_CASE", string.Join("|", values));
-        try { Sandbox.Run(body); } finally { Environment.SetEnvironmentVariable("SETTINGS_CASE", null); }
-    }
-
     [Fact]
     public void J29_FacebookLoginFromSettingsShowsLogoutSavesTheConnectionAndLogoutRestoresLogin() => Sandbox.Run(() =>
     {
@@ -283,16 +274,16 @@ public class SettingsTests
     [InlineData("fr-FR", "", "Settings")]
     [InlineData("es-ES", "en", "Settings")]
     [InlineData("en-US", "es", "Ajustes")]
-    public void LanguageIsTheSavedChoiceElseSpanishOnSpanishSystemsElseEnglish(string culture, string saved, string title) => RunCase(() =>
+    public void LanguageIsTheSavedChoiceElseSpanishOnSpanishSystemsElseEnglish(string culture, string saved, string title) => Sandbox.Run(c =>
     {
         CultureInfo old = CultureInfo.CurrentUICulture;
-        CultureInfo.CurrentUICulture = new CultureInfo(Case(0));
+        CultureInfo.CurrentUICulture = new CultureInfo(c[0]);
         try
         {
-            if (Case(1) != "") PlayerPrefs.SetString("CURRENT_LANGUAGE", Case(1));
+            if (c[1] != "") PlayerPrefs.SetString("CURRENT_LANGUAGE", c[1]);
             Play.Start();
             OpenSettings();
-            Assert.Contains("labTitle: " + Case(2), Host.Show());
+            Assert.Contains("labTitle: " + c[2], Host.Show());
         }
         finally { CultureInfo.CurrentUICulture = old; }
     }, culture, saved, title);
@@ -303,15 +294,15 @@ public class SettingsTests
     [InlineData(true, 0, "Log out")]
     [InlineData(true, 1, "Log in")]
     [InlineData(true, 2, "Log out")]
-    public void GameServicesButtonFollowsTheConnection(bool signedIn, int taps, string label) => RunCase(() =>
+    public void GameServicesButtonFollowsTheConnection(bool signedIn, int taps, string label) => Sandbox.Run(c =>
     {
-        GooglePlayConnection.PlayerSignedIn = bool.Parse(Case(0));
+        GooglePlayConnection.PlayerSignedIn = bool.Parse(c[0]);
         Play.Start();
         OpenSettings();
-        for (int i = 0; i < int.Parse(Case(1)); i++) Host.Click("buttonCenterConnection", "PanelSettings.OnGameLogin");
-        Assert.Contains("labCenterConnection: " + Case(2), Host.Show());
-        Assert.Equal(Case(2) == "Log out", GameManager.Instance.isCenterConnected);
-    }, signedIn, taps, label);
+        for (int i = 0; i < int.Parse(c[1]); i++) Host.Click("buttonCenterConnection", "PanelSettings.OnGameLogin");
+        Assert.Contains("labCenterConnection: " + c[2], Host.Show());
+        Assert.Equal(c[2] == "Log out", GameManager.Instance.isCenterConnected);
+    }, signedIn.ToString(), taps.ToString(), label);
 
     [Fact]
     public void SoundAndNotificationsChoicesLastAcrossAStart()

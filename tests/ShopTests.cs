@@ -218,20 +218,15 @@ public class ShopTests
     [InlineData(49, true, true)]
     [InlineData(59, true, false)]
     [InlineData(19, false, false)]
-    public void RatePromptOnlyAtEachTenthGiftUpToFiftyUntilRated(int opened, bool askRate, bool prompt)
+    public void RatePromptOnlyAtEachTenthGiftUpToFiftyUntilRated(int opened, bool askRate, bool prompt) => Sandbox.Run(c =>
     {
-        Environment.SetEnvironmentVariable("SHOP_CASE", opened + " " + askRate + " " + prompt);
-        Sandbox.Run(() =>
-        {
-            string[] c = Environment.GetEnvironmentVariable("SHOP_CASE").Split(' ');
-            PlayerPrefs.SetInt("PLAYER_HAPPINESS", 100000);
-            PlayerPrefs.SetInt("NUM_ITEM_GIFT_OPEN", int.Parse(c[0]));
-            PlayerPrefsX.SetBool("SHOW_RATE", bool.Parse(c[1]));
-            Play.Start();
-            OpenGift();
-            Assert.Equal(bool.Parse(c[2]), Host.Show().Contains("labRate: "));
-        });
-    }
+        PlayerPrefs.SetInt("PLAYER_HAPPINESS", 100000);
+        PlayerPrefs.SetInt("NUM_ITEM_GIFT_OPEN", int.Parse(c[0]));
+        PlayerPrefsX.SetBool("SHOW_RATE", bool.Parse(c[1]));
+        Play.Start();
+        OpenGift();
+        Assert.Equal(bool.Parse(c[2]), Host.Show().Contains("labRate: "));
+    }, opened.ToString(), askRate.ToString(), prompt.ToString());
 
     [Fact]
     public void DismissedRatePromptAsksAgainAtTheNextTenthGift() => Sandbox.Run(() =>
@@ -250,23 +245,19 @@ public class ShopTests
     [Theory]
     [InlineData("Happiness1")]
     [InlineData("Outfit1_O_1")]
-    public void ShopRefusesWhenGemsAreShort(string item)
+    public void ShopRefusesWhenGemsAreShort(string item) => Sandbox.Run(c =>
     {
-        Environment.SetEnvironmentVariable("SHOP_CASE", item);
-        Sandbox.Run(() =>
-        {
-            PlayerPrefs.SetInt("PLAYER_GEMS", 9);
-            Play.Start();
-            Host.Click("buttonShop", "PanelMainMenuButtons.OnShop");
-            Host.Click(Environment.GetEnvironmentVariable("SHOP_CASE"));
-            string screen = Host.Show();
-            Assert.Contains("labMessage: You don't have enough gems.", screen);
-            Assert.Contains("labGems: 9 |", screen);
-            Assert.Contains("labHappiness: 0 |", screen);
-            Assert.Null(Host.Find(ShopCard));
-            Assert.False(PlayerPrefsX.GetBool("ITEM_UNLOCKED_1_O_1"));
-        });
-    }
+        PlayerPrefs.SetInt("PLAYER_GEMS", 9);
+        Play.Start();
+        Host.Click("buttonShop", "PanelMainMenuButtons.OnShop");
+        Host.Click(c[0]);
+        string screen = Host.Show();
+        Assert.Contains("labMessage: You don't have enough gems.", screen);
+        Assert.Contains("labGems: 9 |", screen);
+        Assert.Contains("labHappiness: 0 |", screen);
+        Assert.Null(Host.Find(ShopCard));
+        Assert.False(PlayerPrefsX.GetBool("ITEM_UNLOCKED_1_O_1"));
+    }, item);
 
     [Fact]
     public void BoughtCostumeStaysBoughtAfterRestartAndIsNotSoldAgain()
@@ -298,22 +289,17 @@ public class ShopTests
     [InlineData("Pack2", 150, 0, false)]
     [InlineData("Pack3", 500, 0, false)]
     [InlineData("StarterPack", 500, 6, true)]
-    public void EachProductGrantsItsGems(string item, int gems, int gifts, bool starter)
+    public void EachProductGrantsItsGems(string item, int gems, int gifts, bool starter) => Sandbox.Run(c =>
     {
-        Environment.SetEnvironmentVariable("SHOP_CASE", item + " " + gems + " " + gifts + " " + starter);
-        Sandbox.Run(() =>
-        {
-            string[] c = Environment.GetEnvironmentVariable("SHOP_CASE").Split(' ');
-            Play.Start();
-            UnityPurchasing.StorePays = true;
-            Host.Click("buttonShop", "PanelMainMenuButtons.OnShop");
-            Host.Click(c[0]);
-            Assert.Contains("labGems: " + c[1] + " |", Host.Show());
-            Assert.Equal(int.Parse(c[1]), PlayerPrefs.GetInt("PLAYER_GEMS_EARNED"));
-            Assert.Equal(int.Parse(c[2]), PlayerPrefs.GetInt("PLAYER_FREEGIFTS"));
-            Assert.Equal(bool.Parse(c[3]), PlayerPrefsX.GetBool("STARTER_PACK_BOUGHT"));
-        });
-    }
+        Play.Start();
+        UnityPurchasing.StorePays = true;
+        Host.Click("buttonShop", "PanelMainMenuButtons.OnShop");
+        Host.Click(c[0]);
+        Assert.Contains("labGems: " + c[1] + " |", Host.Show());
+        Assert.Equal(int.Parse(c[1]), PlayerPrefs.GetInt("PLAYER_GEMS_EARNED"));
+        Assert.Equal(int.Parse(c[2]), PlayerPrefs.GetInt("PLAYER_FREEGIFTS"));
+        Assert.Equal(bool.Parse(c[3]), PlayerPrefsX.GetBool("STARTER_PACK_BOUGHT"));
+    }, item, gems.ToString(), gifts.ToString(), starter.ToString());
 
     /// <summary>Opens the gift on Home, turns its card and closes it; returns what the card said and showed.</summary>
     static string[] OpenGift()
