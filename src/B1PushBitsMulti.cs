@@ -83,8 +83,7 @@ public class B1PushBitsMulti : MiniGameBase
         panel.SetupChecks(numCorrectP1, numCorrectP2);
 
         currentListPositions = new List<Transform>();
-        // Any difficulty other than 1–3 leaves the list empty, and CreateAllTargets then fails on
-        // the index.
+        // Levels above 3 (the party goes up to 5) use the level 3 layouts.
         switch (difficultyLevel)
         {
             case 1:
@@ -93,10 +92,8 @@ public class B1PushBitsMulti : MiniGameBase
             case 2:
                 currentListPositions = new List<Transform>(listLvl2Positions);
                 break;
-            case 3:
-                currentListPositions = new List<Transform>(listLvl3Positions);
-                break;
             default:
+                currentListPositions = new List<Transform>(listLvl3Positions);
                 break;
         }
 

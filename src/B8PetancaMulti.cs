@@ -177,7 +177,8 @@ public class B8PetancaMulti : MiniGameBase
 		// a selectable object.
 		if (GameManager.Instance.gameRuning && !GameManager.Instance.isPaused && gesture.StartSelection != null)
 		{
-			if(currentBall1.state == B8Ball.State.Idle || currentBall1.state == B8Ball.State.Start)
+			B8Ball ball = gesture.StartSelection.CompareTag("InitPosition2") ? currentBall2 : currentBall1;
+			if(ball.state == B8Ball.State.Idle || ball.state == B8Ball.State.Start)
 			{
 
 				Debug.Log("ENTRAMOS EN EL IF");

@@ -48,8 +48,8 @@ public class PanelB2FindBitMulti : PanelMiniGameBase {
 	bool isSetGameOver;
 
 	/// <summary>
-	/// Difficulty sets how many accessories and hats are offered, 5, 10 or 13; other values leave
-	/// maxElements unchanged.
+	/// Difficulty sets how many accessories and hats are offered, 5, 10 or 13; levels above 3 offer
+	/// 13.
 	/// </summary>
 	public void Setup(int difficulty, B2FindBitMulti minigame){
 		this.minigame = minigame;
@@ -61,7 +61,7 @@ public class PanelB2FindBitMulti : PanelMiniGameBase {
 		case 2:
 			maxElements = 10;
 			break;
-		case 3:
+		default:
 			maxElements = 13;
 			break;
 		}

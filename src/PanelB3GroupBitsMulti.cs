@@ -107,7 +107,7 @@ public class PanelB3GroupBitsMulti : PanelMiniGameBase
                 numMinions = 8;
                 speedShow = 2f;
                 break;
-            case 3:
+            default:
                 numMinions = 10;
                 speedShow = 1f;
                 break;
