@@ -1,6 +1,5 @@
 // Start-up and menu jobs (J01, J02, J03, J37, J38), driven from the host's scenes as a player would.
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -13,17 +12,6 @@ public class MenuTests
     static PanelMainMenuButtons Buttons { get { return GameManager.Instance.menuDirector.panelMainMenu.panelMainMenuButtons; } }
 
     static string Label(string path) { return Host.Find(path).GetComponent<UILabel>().text; }
-
-    /// <summary>What the console shows while the game runs that long.</summary>
-    static string Console(float seconds)
-    {
-        TextWriter was = System.Console.Out;
-        var log = new StringWriter();
-        System.Console.SetOut(log);
-        try { Host.Wait(seconds); }
-        finally { System.Console.SetOut(was); }
-        return log.ToString();
-    }
 
     /// <summary>A player in the first-run tutorial: taps the button the finger points at, else the overlay,
     /// and plays the guided minigames (B2: taps the look-alike; R6: taps at once; R8: dials the shown digits,
@@ -254,18 +242,7 @@ public class MenuTests
         Host.Wait(1);
         string screen = Host.Show();
         Assert.StartsWith("[panelMultiplayer] labName: Ann | labName: Guest 1", screen);
-        foreach (string tile in new[] { "ButtonProfile0", "ButtonZGuest1" })
-        {
-            Host.Click(tile);
-            Host.Wait(1.2f);
-        }
-        Host.Click("buttonParty", "PanelMultiplayer.OnParty");
-        Host.Wait(2);
-        Host.Click("panelMultiInfoRound", "PanelMultiInfoRound.OnContinue");
-        Host.Wait(5);
-        Host.Click("panelMultiReady", "PanelMultiReady.OnReadyP1");
-        Host.Click("panelMultiReady", "PanelMultiReady.OnReadyP2");
-        Host.Wait(2);
+        Play.Party("ButtonProfile0", "ButtonZGuest1");
         MiniGameBase game = GameManager.Instance.multiGameDirector.currentMiniGame;
         Assert.IsType<B8PetancaMulti>(game);
         Assert.Equal(2, game.difficultyLevel);
@@ -278,9 +255,9 @@ public class MenuTests
         GameObject viewer = Host.Find("Reporter");
         Assert.NotNull(viewer.GetComponent<Reporter>());
         Assert.NotNull(viewer.GetComponent<ReporterGUI>());
-        Assert.DoesNotContain("Exception", Console(1));
+        Assert.DoesNotContain("Exception", Play.Logged(() => Host.Wait(1)));
         // The viewer must sit on the Reporter's object: one without it fails on each GUI event.
         new GameObject("Viewer", typeof(ReporterGUI));
-        Assert.Equal(2, Console(2 / 30f).Split("NullReferenceException").Length - 1);
+        Assert.Equal(2, Play.Logged(() => Host.Wait(2 / 30f)).Split("NullReferenceException").Length - 1);
     });
 }

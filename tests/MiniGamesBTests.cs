@@ -1,6 +1,5 @@
 // Bit's minigames (M01 to M12), each started as the testing menu or the party starts it and played by the
 // input its code takes to a win and to a loss; then the rules with branches they rest on.
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using Structs;
@@ -12,57 +11,11 @@ public class MiniGamesBTests
 {
     static readonly List<ResultGame> results = new List<ResultGame>();
 
-    /// <summary>The testing menu (debug saved on), the level, then the game of GameDirector.listMiniGames at
-    /// index; returns once its round runs, watching what it reports.</summary>
-    static T Single<T>(int index, int level) where T : MiniGameBase
-    {
-        PlayerPrefsX.SetBool("IS_DEBUG", true);
-        Play.Start();
-        Host.Click("panelMainMenuTesting", "PanelMenuTesting.OnDif" + level);
-        Host.Click("panelMainMenuTesting", "PanelMenuTesting.OnSetMiniGame", index.ToString(), "Single");
-        Until(() => GameManager.Instance.gameRuning);
-        EventsManager.OnFinishGame += r => results.Add(r);
-        return Object.FindObjectOfType<T>();
-    }
-
-    /// <summary>The testing menu's party start (debug saved on): the level, the game of the coop or versus
-    /// list at index, two guests, Party, Continue on the standings, both players Ready; returns once the
-    /// round runs.</summary>
-    static T Party<T>(int index, string mode, int level) where T : MiniGameBase
-    {
-        PlayerPrefsX.SetBool("IS_DEBUG", true);
-        Play.Start();
-        Host.Click("panelMainMenuTesting", "PanelMenuTesting.OnDif" + level);
-        Host.Click("panelMainMenuTesting", "PanelMenuTesting.OnSetMiniGame", index.ToString(), mode);
-        Host.Wait(0.5f);
-        foreach (string tile in new[] { "ButtonZGuest1", "ButtonZGuest2" })
-        {
-            Host.Click(tile);
-            Host.Wait(1.1f);
-        }
-        Host.Click("buttonParty", "PanelMultiplayer.OnParty");
-        Until(() => Host.Find("panelMultiInfoRound/buttonContinue") != null && Host.Find("panelMultiInfoRound/buttonContinue").GetComponent<UIButton>().isEnabled);
-        Host.Click("panelMultiInfoRound/buttonContinue", "PanelMultiInfoRound.OnContinue");
-        Until(() => Host.Find("panelMultiReady/buttonP1") != null);
-        Host.Click("panelMultiReady/buttonP1", "PanelMultiReady.OnReadyP1");
-        Host.Click("panelMultiReady/buttonP2", "PanelMultiReady.OnReadyP2");
-        Until(() => GameManager.Instance.gameRuning);
-        EventsManager.OnFinishGame += r => results.Add(r);
-        return Object.FindObjectOfType<T>();
-    }
-
-    /// <summary>Runs frames until the condition holds.</summary>
-    static void Until(Func<bool> done, float seconds = 10)
-    {
-        for (int i = 0; i < seconds * 30 && !done(); i++) Host.Wait(1 / 30f);
-        Assert.True(done());
-    }
-
     /// <summary>Plays on until the round reports its result (15 s at most), then a second more; returns it,
     /// reported once and taken by the run or the party.</summary>
     static ResultGame Result()
     {
-        Until(() => results.Count > 0, 15);
+        Play.Until(() => results.Count > 0, 15);
         Host.Wait(1);
         Assert.Single(results);
         Assert.Equal(results[0], GameManager.Instance.modeGame == ModeGame.Single ? GameManager.Instance.gameDirector.lastResult
@@ -78,7 +31,7 @@ public class MiniGamesBTests
     [Theory, InlineData("win"), InlineData("timeout")]
     public void M01_PushBits_KnockingEveryTargetOffTheFloorWinsElseTheTimeOutLoses(string play) => Sandbox.Run(v =>
     {
-        Single<B1PushBits>(0, 2);
+        Play.Single<B1PushBits>(0, 2, results);
         if (v[0] == "win")
         {
             Host.Swipe("initPositionBall", SwipeDirection.Up);
@@ -95,7 +48,7 @@ public class MiniGamesBTests
     [Theory, InlineData("win"), InlineData("timeout")]
     public void M02_PushBitsCoop_TwoGoalsEachTakingTurnsWinElseTheTimeOutLoses(string play) => Sandbox.Run(v =>
     {
-        Party<B1PushBitsMulti>(0, "Cooperative", 1);
+        Play.Party<B1PushBitsMulti>(0, "Cooperative", 1, results);
         for (int goal = 0; v[0] == "win" && goal < 4; goal++)
         {
             string p = goal % 2 == 0 ? "P1" : "P2";
@@ -110,7 +63,7 @@ public class MiniGamesBTests
     [Theory, InlineData("win"), InlineData("wrong"), InlineData("timeout")]
     public void M03_FindBit_TappingTheLookAlikeWinsATapElsewhereOrTheTimeOutLoses(string play) => Sandbox.Run(v =>
     {
-        var panel = Single<B2FindBit>(9, 3).panelBase.GetComponent<PanelB2FindBit>();
+        var panel = Play.Single<B2FindBit>(9, 3, results).panelBase.GetComponent<PanelB2FindBit>();
         B2Character twin = panel.listCharacters[0];
         Assert.Equal(new[] { twin.skeAcc.skeleton.SkinName, twin.skeHat.skeleton.SkinName },
             new[] { panel.mainCharacter.skeAcc.skeleton.SkinName, panel.mainCharacter.skeHat.skeleton.SkinName });
@@ -122,7 +75,7 @@ public class MiniGamesBTests
     [Theory, InlineData("win"), InlineData("timeout")]
     public void M04_FindBitCoop_BothLockingInTheRightItemThreeTimesWinsElseTheTimeOutLoses(string play) => Sandbox.Run(v =>
     {
-        Party<B2FindBitMulti>(1, "Cooperative", 1);
+        Play.Party<B2FindBitMulti>(1, "Cooperative", 1, results);
         for (int round = 0; v[0] == "win" && round < 3; round++)
         {
             B2CharacterMulti character = Object.FindObjectOfType<B2CharacterMulti>();
@@ -147,7 +100,7 @@ public class MiniGamesBTests
     [Theory, InlineData("win"), InlineData("wrong"), InlineData("timeout")]
     public void M05_GroupBits_DroppingEachMinionOnItsColourWinsAWrongDropOrTheTimeOutLoses(string play) => Sandbox.Run(v =>
     {
-        var panel = Single<B3GroupBits>(2, 3).panelBase.GetComponent<PanelB3GroupBits>();
+        var panel = Play.Single<B3GroupBits>(2, 3, results).panelBase.GetComponent<PanelB3GroupBits>();
         B3Minion[] minions = panel.listMinions.Where(m => m.gameObject.activeSelf).ToArray();
         Assert.Equal(5, minions.Length);
         foreach (B3Minion m in v[0] == "timeout" ? minions.Take(4) : minions)
@@ -162,7 +115,7 @@ public class MiniGamesBTests
     [Theory, InlineData("WinPlayer1"), InlineData("WinPlayer2"), InlineData("Lose")]
     public void M06_GroupBitsVersus_FirstToSendFiveOfHisColourWinsTheEmptyBarEndsIt(string result) => Sandbox.Run(v =>
     {
-        var panel = Party<B3GroupBitsMulti>(0, "Versus", 1).panelBase.GetComponent<PanelB3GroupBitsMulti>();
+        var panel = Play.Party<B3GroupBitsMulti>(0, "Versus", 1, results).panelBase.GetComponent<PanelB3GroupBitsMulti>();
         B3GroupBits.Skins color = v[0] == "WinPlayer2" ? B3GroupBits.Skins.Red : B3GroupBits.Skins.Blue;
         for (int sent = 0; v[0] != "Lose" && results.Count == 0 && sent < 20; sent++)
         {
@@ -180,7 +133,7 @@ public class MiniGamesBTests
     [Theory, InlineData("win"), InlineData("wrong"), InlineData("timeout")]
     public void M07_BitHole_EachBallThroughTheAreaOfItsColourWinsAWrongAreaOrTheTimeOutLoses(string play) => Sandbox.Run(v =>
     {
-        var game = Single<B4BitHole>(3, 3);
+        var game = Play.Single<B4BitHole>(3, 3, results);
         B4DropArea[] areas = Host.Find("Lab2").GetComponentsInChildren<B4DropArea>();
         foreach (B4Ball ball in v[0] == "timeout" ? game.listBalls.Take(2) : game.listBalls)
         {
@@ -198,7 +151,7 @@ public class MiniGamesBTests
     [Theory, InlineData("win"), InlineData("timeout")]
     public void M08_SameColor_TappingEveryMinionToOneColourWinsElseTheTimeOutLoses(string play) => Sandbox.Run(v =>
     {
-        var game = Single<B5SameColor>(4, 3);
+        var game = Play.Single<B5SameColor>(4, 3, results);
         Assert.Equal(4, game.listMinions.Count);
         while (v[0] == "win" && results.Count == 0)
         {
@@ -213,7 +166,7 @@ public class MiniGamesBTests
     [Theory, InlineData("win"), InlineData("missed")]
     public void M09_CatchMinions_CatchingEveryFallingMinionWinsMissingOneLoses(string play) => Sandbox.Run(v =>
     {
-        var game = Single<B6CatchMinions>(5, 1);
+        var game = Play.Single<B6CatchMinions>(5, 1, results);
         for (int k = 0; k < 3 && results.Count == 0; k++)
         {
             B6Character minion = null;
@@ -234,7 +187,7 @@ public class MiniGamesBTests
     [Theory, InlineData("win"), InlineData("floor")]
     public void M10_BouncingBit_KeepingTheBallOffTheFloorTillTheTimeOutWinsDroppingItLoses(string play) => Sandbox.Run(v =>
     {
-        Single<B7BouncingBit>(6, 1);
+        Play.Single<B7BouncingBit>(6, 1, results);
         Host.Drag("minion", ContinuousGesturePhase.Updated);
         Host.Wait(0.5f);
         B7Ball ball = Object.FindObjectOfType<B7Ball>();
@@ -252,7 +205,7 @@ public class MiniGamesBTests
     [Theory, InlineData("win"), InlineData("off")]
     public void M11_Petanca_ABallLyingOnTheTargetAtTheTimeOutWinsElseItLoses(string play) => Sandbox.Run(v =>
     {
-        Single<B8Petanca>(7, 3);
+        Play.Single<B8Petanca>(7, 3, results);
         string first = Label(Object.FindObjectOfType<B8Ball>(), "Ball1");
         Host.Swipe("initPositionBall", SwipeDirection.Up);
         Host.Contact("trigger", first, "colliderDestiny");
@@ -263,7 +216,7 @@ public class MiniGamesBTests
     [Theory, InlineData("WinPlayer1"), InlineData("WinPlayer2")]
     public void M12_PetancaVersus_MoreBallsOnTheTargetWhenTheBarEmptiesWinsATieGoesToSuddenDeath(string result) => Sandbox.Run(v =>
     {
-        Party<B8PetancaMulti>(1, "Versus", 1);
+        Play.Party<B8PetancaMulti>(1, "Versus", 1, results);
         B8Ball blue = Object.FindObjectsOfType<B8Ball>().First(b => b.transform.parent.name == "initPositionBall1");
         string p1 = Label(blue, "BallP1");
         Host.Swipe("initPositionBall1", SwipeDirection.Up);
@@ -288,7 +241,7 @@ public class MiniGamesBTests
     [InlineData(4, 1, 3), InlineData(4, 5, 5), InlineData(6, 1, 1), InlineData(6, 5, 4)]
     public void SingleGamesSetUpTheirPiecesByLevel(int index, int level, int pieces) => Sandbox.Run(v =>
     {
-        Single<MiniGameBase>(int.Parse(v[0]), int.Parse(v[1]));
+        Play.Single<MiniGameBase>(int.Parse(v[0]), int.Parse(v[1]), results);
         Host.Wait(1.5f);
         Component[] found = int.Parse(v[0]) == 0 ? Object.FindObjectsOfType<B1Target>() : int.Parse(v[0]) == 9 ? Object.FindObjectsOfType<B2Character>()
             : int.Parse(v[0]) == 2 ? Object.FindObjectsOfType<B3Minion>() : int.Parse(v[0]) == 3 ? Object.FindObjectsOfType<B4Ball>()
@@ -299,7 +252,7 @@ public class MiniGamesBTests
     [Theory, InlineData(1, 0, 0), InlineData(3, 3, 3), InlineData(5, 9, 10)]
     public void FindBitDecoysDifferingOnlyInHatOrAccessoryGrowWithTheLevel(int level, int hatOnly, int accOnly) => Sandbox.Run(v =>
     {
-        var panel = Single<B2FindBit>(9, int.Parse(v[0])).panelBase.GetComponent<PanelB2FindBit>();
+        var panel = Play.Single<B2FindBit>(9, int.Parse(v[0]), results).panelBase.GetComponent<PanelB2FindBit>();
         string acc = panel.mainCharacter.skeAcc.skeleton.SkinName, hat = panel.mainCharacter.skeHat.skeleton.SkinName;
         List<B2Character> decoys = panel.listCharacters.Skip(1).ToList();
         Assert.DoesNotContain(decoys, d => d.skeAcc.skeleton.SkinName == acc && d.skeHat.skeleton.SkinName == hat);
@@ -310,7 +263,7 @@ public class MiniGamesBTests
     [Fact]
     public void PushBitsCoop_ABallOnATargetIsAMissAndTheTimeOutWithEveryTargetDownStillWins() => Sandbox.Run(() =>
     {
-        var game = Party<B1PushBitsMulti>(0, "Cooperative", 2);
+        var game = Play.Party<B1PushBitsMulti>(0, "Cooperative", 2, results);
         Host.Swipe("initPositionBallP1", SwipeDirection.Up);
         Host.Contact("collide", "initPositionBallP1/Ball(Clone)", "Slot0/Target(Clone)");
         Host.Wait(1);
@@ -327,7 +280,7 @@ public class MiniGamesBTests
     [Fact]
     public void FindBitCoop_AWrongLockInLocksBothOutAndDealsANewRound() => Sandbox.Run(() =>
     {
-        Party<B2FindBitMulti>(1, "Cooperative", 1);
+        Play.Party<B2FindBitMulti>(1, "Cooperative", 1, results);
         B2CharacterMulti character = Object.FindObjectOfType<B2CharacterMulti>();
         Pick("sprHat", "ChangeHat", "B2" + character.skeHat.skeleton.SkinName);
         Host.Click("sprAcc", "PanelB2FindBitMulti.ChangeAcc");
@@ -348,7 +301,7 @@ public class MiniGamesBTests
     [Theory, InlineData("Cooperative", 0, 3), InlineData("Cooperative", 1, 13), InlineData("Versus", 0, 10)]
     public void PartyGamesPastLevelThreePlayAsLevelThree(string mode, int index, int pieces) => Sandbox.Run(v =>
     {
-        Party<MiniGameBase>(int.Parse(v[1]), v[0], 5);
+        Play.Party<MiniGameBase>(int.Parse(v[1]), v[0], 5, results);
         Host.Wait(3);
         int found = int.Parse(v[1]) == 0 && v[0] == "Versus" ? Object.FindObjectOfType<PanelB3GroupBitsMulti>().listMinions.Count
             : int.Parse(v[1]) == 0 ? Object.FindObjectsOfType<B1Target>().Length : Offered();
@@ -370,7 +323,7 @@ public class MiniGamesBTests
     [Fact]
     public void PetancaVersus_EachPlayerThrowsHisOwnBallWhateverTheOtherDoes() => Sandbox.Run(() =>
     {
-        Party<B8PetancaMulti>(1, "Versus", 1);
+        Play.Party<B8PetancaMulti>(1, "Versus", 1, results);
         B8Ball[] balls = Object.FindObjectsOfType<B8Ball>();
         // Both throw in one frame, then P2 swipes again before his next ball is there: it does not push the
         // rolling one twice.

@@ -14,70 +14,11 @@ public class MiniGamesLRTests
     static readonly List<ResultGame> Reports = new List<ResultGame>();
     static readonly Dictionary<BoxCollider, float> Sides = new Dictionary<BoxCollider, float>();
 
-    /// <summary>Runs body in a fresh game with arg at hand (Arg()), as the sandbox's lambdas capture nothing.</summary>
-    static void Run(string arg, Action body)
-    {
-        Environment.SetEnvironmentVariable("MGLR_ARG", arg);
-        Sandbox.Run(body);
-    }
-
-    static string Arg() { return Environment.GetEnvironmentVariable("MGLR_ARG"); }
-
-    /// <summary>Debug mode on, tutorials done, the testing menu at that difficulty.</summary>
-    static void Boot(int level)
-    {
-        PlayerPrefsX.SetBool("IS_DEBUG", true);
-        Play.FinishTutorials();
-        Host.Boot();
-        Host.Click("panelMainMenuTesting", "PanelMenuTesting.OnDif" + level);
-    }
-
-    /// <summary>The testing menu starts listMiniGames[index]; returns once its round runs.</summary>
-    static T Single<T>(int index, int level) where T : MiniGameBase
-    {
-        Boot(level);
-        Host.Click("panelMainMenuTesting", "PanelMenuTesting.OnSetMiniGame", index.ToString(), "Single");
-        return Running<T>();
-    }
-
-    /// <summary>A debug party of two guests whose one match is the coop or versus game at index.</summary>
-    static T Party<T>(int index, string mode, int level = 1) where T : MiniGameBase
-    {
-        Boot(level);
-        Host.Click("panelMainMenuTesting", "PanelMenuTesting.OnSetMiniGame", index.ToString(), mode);
-        Host.Wait(1);
-        Host.Click("ButtonZGuest1");
-        Host.Wait(1.2f);
-        Host.Click("ButtonZGuest2");
-        Host.Wait(1.2f);
-        Host.Click("panelMultiplayer", "PanelMultiplayer.OnParty");
-        Host.Wait(2);
-        Host.Click("panelMultiInfoRound", "PanelMultiInfoRound.OnContinue");
-        Host.Wait(5);
-        Host.Click("panelMultiReady", "PanelMultiReady.OnReadyP1");
-        Host.Click("panelMultiReady", "PanelMultiReady.OnReadyP2");
-        return Running<T>();
-    }
-
-    static T Running<T>() where T : MiniGameBase
-    {
-        for (int i = 0; i < 300 && !GameManager.Instance.gameRuning; i++) FrameLoop.Step();
-        Assert.True(GameManager.Instance.gameRuning);
-        EventsManager.OnFinishGame += r => Reports.Add(r);
-        return Object.FindObjectOfType<T>();
-    }
-
     /// <summary>The results reported once the game's waits are over: exactly one.</summary>
     static void Reported(ResultGame result)
     {
         Host.Wait(4);
         Assert.Equal(new[] { result }, Reports);
-    }
-
-    static void Until(Func<bool> done, float seconds = 10)
-    {
-        for (int i = 0; i < seconds * 30 && !done(); i++) FrameLoop.Step();
-        Assert.True(done());
     }
 
     /// <summary>One frame as the physics engine sees it: the colliders with one of the tags that body passed
@@ -107,15 +48,15 @@ public class MiniGamesLRTests
     [Theory]
     [InlineData("dodge")]
     [InlineData("stay")]
-    public void M13_L1RunnerLosesOnABoxOrWhenTimeIsUp(string play) => Run(play, () =>
+    public void M13_L1RunnerLosesOnABoxOrWhenTimeIsUp(string play) => Sandbox.Run(v =>
     {
-        L1Runner game = Single<L1Runner>(8, 1);
+        L1Runner game = Play.Single<L1Runner>(8, 1, Reports);
         GameObject player = game.player.gameObject;
         int hits = 0;
         float seconds = 0;
         while (GameManager.Instance.gameRuning && seconds < 12)
         {
-            if (Arg() == "dodge" && !game.player.isSliding)
+            if (v[0] == "dodge" && !game.player.isSliding)
             {
                 // The lanes a box will cross within half a second; the runner slides to the nearest free one.
                 var busy = Object.FindObjectsOfType<L1Box>().Where(b => b.transform.localPosition.y > 0 && b.transform.localPosition.y < 5)
@@ -131,7 +72,7 @@ public class MiniGamesLRTests
             }
             seconds += 1 / 30f;
         }
-        if (Arg() == "dodge")
+        if (v[0] == "dodge")
         {
             Assert.Equal(0, hits);
             Assert.InRange(seconds, 9.5f, 10.5f);
@@ -144,7 +85,7 @@ public class MiniGamesLRTests
             Assert.Equal("HitLoose", game.player.ske.state.GetCurrent(0).Animation.Name);
         }
         Reported(ResultGame.Lose);
-    });
+    }, play);
 
     // M14 L2 Ski: holding a side of the screen steers; through every ring to the landing zone wins, a ring's
     // outer collider loses (the skier keeps falling for 1.5 s and may cross more; the result is still one).
@@ -152,14 +93,14 @@ public class MiniGamesLRTests
     [Theory]
     [InlineData("steer", 5)]
     [InlineData("straight", 2)]
-    public void M14_L2SkiWinsAtTheLandingAndLosesOffARing(string play, int level) => Run(play + "," + level, () =>
+    public void M14_L2SkiWinsAtTheLandingAndLosesOffARing(string play, int level) => Sandbox.Run(v =>
     {
-        L2Ski game = Single<L2Ski>(10, int.Parse(Arg().Split(',')[1]));
+        L2Ski game = Play.Single<L2Ski>(10, int.Parse(v[1]), Reports);
         GameObject player = game.player.gameObject;
         string held = null;
         for (int i = 0; i < 24 * 30; i++)
         {
-            if (Arg().StartsWith("steer"))
+            if (v[0] == "steer")
             {
                 // Toward the gate of the next ring below.
                 Transform gate = Object.FindObjectsOfType<BoxCollider>().Where(c => c.CompareTag("L2RingCollider") && c.transform.position.y < player.transform.position.y)
@@ -174,10 +115,10 @@ public class MiniGamesLRTests
             }
             foreach (BoxCollider c in Frame(player, "L2RingCollider", "L2OuterCollider", "L2VictoryCollider")) Trigger(player, c);
         }
-        bool steer = Arg().StartsWith("steer");
+        bool steer = v[0] == "steer";
         Assert.Equal(steer ? "Win" : "Fall", game.player.ske.state.GetCurrent(0).Animation.Name);
         Assert.Equal(new[] { steer ? ResultGame.Success : ResultGame.Lose }, Reports);
-    });
+    }, play, level.ToString());
 
     /// <summary>A drag on a player's side of the court, the finger at x.</summary>
     // M15 L8 Tennis, versus: each player drags their own player sideways; the ball bounces off a player in its way
@@ -186,15 +127,15 @@ public class MiniGamesLRTests
     [InlineData("miss")]
     [InlineData("return")]
     [InlineData("rally")]
-    public void M15_L8TennisScoresPastTheOneWhoMisses(string play) => Run(play, () =>
+    public void M15_L8TennisScoresPastTheOneWhoMisses(string play) => Sandbox.Run(v =>
     {
-        L8TennisMulti game = Party<L8TennisMulti>(2, "Versus");
+        L8TennisMulti game = Play.Party<L8TennisMulti>(2, "Versus", 1, Reports);
         FrameLoop.Step();
         Rigidbody ball = game.ball.ballRigidBody;
         bool toP1 = ball.velocity.y < 0;
         Transform receiver = toP1 ? game.player1 : game.player2, server = toP1 ? game.player2 : game.player1;
-        if (Arg() == "miss") Host.Drag(receiver.name, ContinuousGesturePhase.Updated, new Vector3(3, receiver.position.y, 0));
-        if (Arg() == "return") Host.Drag(server.name, ContinuousGesturePhase.Updated, new Vector3(-3, server.position.y, 0));
+        if (v[0] == "miss") Host.Drag(receiver.name, ContinuousGesturePhase.Updated, new Vector3(3, receiver.position.y, 0));
+        if (v[0] == "return") Host.Drag(server.name, ContinuousGesturePhase.Updated, new Vector3(-3, server.position.y, 0));
         // The flight as the engine would run it: a player in the way sends the ball back.
         for (int i = 0; i < 12 * 30 && GameManager.Instance.gameRuning; i++)
         {
@@ -208,20 +149,20 @@ public class MiniGamesLRTests
                 }
                 else Trigger(ball.gameObject, c);
         }
-        bool p1Wins = (Arg() == "miss") != toP1;
-        Reported(Arg() == "rally" ? ResultGame.Lose : p1Wins ? ResultGame.WinPlayer1 : ResultGame.WinPlayer2);
-    });
+        bool p1Wins = (v[0] == "miss") != toP1;
+        Reported(v[0] == "rally" ? ResultGame.Lose : p1Wins ? ResultGame.WinPlayer1 : ResultGame.WinPlayer2);
+    }, play);
 
     // M16 R2 ChargePhone, coop: the plug's shape, turn and place are set with the panel's buttons; matching the
     // socket in all three charges the phone. Time running out first is a loss.
     [Theory]
     [InlineData("fit")]
     [InlineData("wait")]
-    public void M16_R2ChargePhoneWinsWhenThePlugFitsTheSocket(string play) => Run(play, () =>
+    public void M16_R2ChargePhoneWinsWhenThePlugFitsTheSocket(string play) => Sandbox.Run(v =>
     {
-        R2ChargePhoneMulti game = Party<R2ChargePhoneMulti>(2, "Cooperative", 3);
+        R2ChargePhoneMulti game = Play.Party<R2ChargePhoneMulti>(2, "Cooperative", 3, Reports);
         Transform plug = game.skePlug.transform, socket = game.skeSocket.transform;
-        if (Arg() == "fit")
+        if (v[0] == "fit")
         {
             string shape = game.skeSocket.skeleton.SkinName;
             Host.Click("Button" + shape, "PanelR2ChargePhoneMulti.OnButtonShape", shape);
@@ -232,8 +173,8 @@ public class MiniGamesLRTests
             Assert.Equal(socket.position, plug.position);
         }
         else Host.Wait(10);
-        Reported(Arg() == "fit" ? ResultGame.Success : ResultGame.Lose);
-    });
+        Reported(v[0] == "fit" ? ResultGame.Success : ResultGame.Lose);
+    }, play);
 
     /// <summary>How many minions of that skin the crowd shows.</summary>
     static int Count(Transform scene, string skin)
@@ -246,21 +187,21 @@ public class MiniGamesLRTests
     [Theory]
     [InlineData("right")]
     [InlineData("wrong")]
-    public void M17_R3HowManyWinsOnTheRightColour(string play) => Run(play, () =>
+    public void M17_R3HowManyWinsOnTheRightColour(string play) => Sandbox.Run(v =>
     {
-        R3HowMany game = Single<R3HowMany>(11, 5);
+        R3HowMany game = Play.Single<R3HowMany>(11, 5, Reports);
         int red = Count(game.scene, "Red"), blue = Count(game.scene, "Blue");
         Assert.Equal(new[] { 8, 9 }, new[] { red, blue }.OrderBy(n => n));
         PanelR3HowMany panel = (PanelR3HowMany)game.panelBase;
         bool more = panel.buttonType1.labType.text == "More";
         Assert.Equal(more ? "More" : "Less", panel.buttonType2.labType.text);
         bool redRight = (red > blue) == more;
-        string button = redRight == (Arg() == "right") ? "buttonType1" : "buttonType2";
+        string button = redRight == (v[0] == "right") ? "buttonType1" : "buttonType2";
         Host.Click(button, "PanelR3HowMany.OnButtonType", button);
         // A second tap once decided changes nothing.
         Host.Click("buttonType1", "PanelR3HowMany.OnButtonType", "buttonType1");
-        Reported(Arg() == "right" ? ResultGame.Success : ResultGame.Lose);
-    });
+        Reported(v[0] == "right" ? ResultGame.Success : ResultGame.Lose);
+    }, play);
 
     // M18 R3 HowMany, versus: both players see the crowd and a row of three answers (a colour and a count); the
     // first tap decides: the true one wins for the tapper, a false one for the rival. No tap: a loss for both.
@@ -270,23 +211,22 @@ public class MiniGamesLRTests
     [InlineData("P2,right", ResultGame.WinPlayer2)]
     [InlineData("P2,wrong", ResultGame.WinPlayer1)]
     [InlineData("wait,", ResultGame.Lose)]
-    public void M18_R3HowManyVersusFirstTapDecides(string play, ResultGame result) => Run(play + "," + result, () =>
+    public void M18_R3HowManyVersusFirstTapDecides(string play, ResultGame result) => Sandbox.Run(v =>
     {
-        string[] arg = Arg().Split(',');
-        R3HowManyMulti game = Party<R3HowManyMulti>(3, "Versus", 2);
+        R3HowManyMulti game = Play.Party<R3HowManyMulti>(3, "Versus", 2, Reports);
         PanelR3HowManyMulti panel = (PanelR3HowManyMulti)game.panelBase;
-        List<R3ButtonMulti> row = arg[0] == "P1" ? panel.buttonsP1 : panel.buttonsP2;
+        List<R3ButtonMulti> row = v[0] == "P1" ? panel.buttonsP1 : panel.buttonsP2;
         Func<R3ButtonMulti, bool> isTrue = b => int.Parse(b.labAmount.text) == Count(game.scene, b.sprite.spriteName == "TypeRed" ? "Red" : "Blue");
         Assert.Equal(1, panel.buttonsP1.Count(isTrue));
-        if (arg[0] != "wait")
+        if (v[0] != "wait")
         {
-            R3ButtonMulti tap = row.First(b => isTrue(b) == (arg[1] == "right"));
+            R3ButtonMulti tap = row.First(b => isTrue(b) == (v[1] == "right"));
             Host.Click(tap.name);
             Host.Click(row.First(b => b != tap).name);
         }
         else Host.Wait(10);
-        Reported((ResultGame)Enum.Parse(typeof(ResultGame), arg[2]));
-    });
+        Reported((ResultGame)Enum.Parse(typeof(ResultGame), v[2]));
+    }, (play + "," + result).Split(','));
 
     // M19 R5 ConnectWires: a line dragged from a left wire to the right wire of its colour connects the pair;
     // all pairs (the level's number) win, another colour loses, and a line dropped on no wire is taken back.
@@ -294,27 +234,27 @@ public class MiniGamesLRTests
     [InlineData("match")]
     [InlineData("cross")]
     [InlineData("drop")]
-    public void M19_R5ConnectWiresWinsWhenEveryPairIsJoined(string play) => Run(play, () =>
+    public void M19_R5ConnectWiresWinsWhenEveryPairIsJoined(string play) => Sandbox.Run(v =>
     {
-        R5ConnectWires game = Single<R5ConnectWires>(14, 3);
+        R5ConnectWires game = Play.Single<R5ConnectWires>(14, 3, Reports);
         PanelR5ConnectWires panel = (PanelR5ConnectWires)game.panelBase;
         List<R5Wire> left = panel.listWiresLeft.Where(w => w.gameObject.activeSelf).ToList(), right = panel.listWiresRight.Where(w => w.gameObject.activeSelf).ToList();
         Assert.Equal(3, left.Count);
         Assert.Equal(3, right.Count);
-        if (Arg() == "drop")
+        if (v[0] == "drop")
         {
             Host.Drag(left[0].name, ContinuousGesturePhase.Started);
             Host.Drag("linesParent", ContinuousGesturePhase.Ended);
             FrameLoop.Step();
             Assert.Equal(0, panel.linesParent.childCount);
         }
-        foreach (R5Wire wire in Arg() == "cross" ? left.Take(1) : left)
+        foreach (R5Wire wire in v[0] == "cross" ? left.Take(1) : left)
         {
             Host.Drag(wire.name, ContinuousGesturePhase.Started);
-            Host.Drag(right.First(w => (w.sprite.spriteName == wire.sprite.spriteName) != (Arg() == "cross")).name, ContinuousGesturePhase.Ended);
+            Host.Drag(right.First(w => (w.sprite.spriteName == wire.sprite.spriteName) != (v[0] == "cross")).name, ContinuousGesturePhase.Ended);
         }
-        Reported(Arg() == "cross" ? ResultGame.Lose : ResultGame.Success);
-    });
+        Reported(v[0] == "cross" ? ResultGame.Lose : ResultGame.Success);
+    }, play);
 
     static float Deg(float a) { return (a % 360 + 360) % 360; }
 
@@ -331,40 +271,40 @@ public class MiniGamesLRTests
     [Theory]
     [InlineData("inside")]
     [InlineData("outside")]
-    public void M20_R6UnlockSafeOpensOnATapInsideTheArc(string play) => Run(play, () =>
+    public void M20_R6UnlockSafeOpensOnATapInsideTheArc(string play) => Sandbox.Run(v =>
     {
-        R6UnlockSafe game = Single<R6UnlockSafe>(12, 5);
+        R6UnlockSafe game = Play.Single<R6UnlockSafe>(12, 5, Reports);
         PanelR6UnlockSafe panel = (PanelR6UnlockSafe)game.panelBase;
-        Until(() => Aimed(panel.pointer.transform, panel.limitLow.transform.localEulerAngles.z, panel.limitHigh.transform.localEulerAngles.z, Arg() == "inside"));
+        Play.Until(() => Aimed(panel.pointer.transform, panel.limitLow.transform.localEulerAngles.z, panel.limitHigh.transform.localEulerAngles.z, v[0] == "inside"));
         Host.Tap("areaSafe");
-        Assert.Equal(Arg() == "inside" ? "Win" : "Loose", game.skeOverlay.state.GetCurrent(0).Animation.Name);
-        Reported(Arg() == "inside" ? ResultGame.Success : ResultGame.Lose);
-    });
+        Assert.Equal(v[0] == "inside" ? "Win" : "Loose", game.skeOverlay.state.GetCurrent(0).Animation.Name);
+        Reported(v[0] == "inside" ? ResultGame.Success : ResultGame.Lose);
+    }, play);
 
     // M21 R6 UnlockSafe, coop: each lock slides in and turns; both players push once, and a lock counts when
     // both pushes were inside its arc. Three such locks win; a lock missed counts nothing, and time runs out.
     [Theory]
     [InlineData("inside")]
     [InlineData("miss")]
-    public void M21_R6UnlockSafeCoopOpensThreeLocksTogether(string play) => Run(play, () =>
+    public void M21_R6UnlockSafeCoopOpensThreeLocksTogether(string play) => Sandbox.Run(v =>
     {
-        R6UnlockSafeMulti game = Party<R6UnlockSafeMulti>(3, "Cooperative");
+        R6UnlockSafeMulti game = Play.Party<R6UnlockSafeMulti>(3, "Cooperative", 1, Reports);
         PanelR6UnlockSafeMulti panel = (PanelR6UnlockSafeMulti)game.panelBase;
         R6LockMulti last = null;
-        for (int n = 0; n < (Arg() == "inside" ? 3 : 1); n++)
+        for (int n = 0; n < (v[0] == "inside" ? 3 : 1); n++)
         {
             // The lock in place, its pointer where the players want it; the arc is drawn from areaSafe's angle.
-            Until(() => panel.currentLock != last && panel.currentLock.transform.localPosition.x == 0
-                && Aimed(panel.currentLock.pointer.transform, panel.currentLock.areaSafe.transform.localEulerAngles.z, panel.currentLock.areaSafe.transform.localEulerAngles.z + 360 * panel.currentLock.areaSafe.fillAmount, Arg() == "inside"));
+            Play.Until(() => panel.currentLock != last && panel.currentLock.transform.localPosition.x == 0
+                && Aimed(panel.currentLock.pointer.transform, panel.currentLock.areaSafe.transform.localEulerAngles.z, panel.currentLock.areaSafe.transform.localEulerAngles.z + 360 * panel.currentLock.areaSafe.fillAmount, v[0] == "inside"));
             last = panel.currentLock;
             Host.Click("ButtonP1", "PanelR6UnlockSafeMulti.OnPushP1");
             Host.Click("ButtonP2", "PanelR6UnlockSafeMulti.OnPushP2");
-            Assert.Equal(Arg() == "inside" ? "Win" : "Loose", last.skeOverlay.state.GetCurrent(0).Animation.Name);
+            Assert.Equal(v[0] == "inside" ? "Win" : "Loose", last.skeOverlay.state.GetCurrent(0).Animation.Name);
         }
-        Assert.All(panel.listCheck3.Concat(panel.listCheck1), c => Assert.Equal(Arg() == "inside" ? "R6Check" : "R6CheckBack", c.spriteName));
-        if (Arg() == "miss") Host.Wait(10);
-        Reported(Arg() == "inside" ? ResultGame.Success : ResultGame.Lose);
-    });
+        Assert.All(panel.listCheck3.Concat(panel.listCheck1), c => Assert.Equal(v[0] == "inside" ? "R6Check" : "R6CheckBack", c.spriteName));
+        if (v[0] == "miss") Host.Wait(10);
+        Reported(v[0] == "inside" ? ResultGame.Success : ResultGame.Lose);
+    }, play);
 
     // M22 R7 UnlockPhone: the pattern is shown for a moment, then one stroke over the dots is judged where it ends:
     // the pattern forwards or backwards opens the phone, any other loses, and so does time running out.
@@ -373,28 +313,27 @@ public class MiniGamesLRTests
     [InlineData("backward", 3)]
     [InlineData("wrong", 5)]
     [InlineData("wait", 2)]
-    public void M22_R7UnlockPhoneWinsOnThePatternEitherWay(string play, int level) => Run(play + "," + level, () =>
+    public void M22_R7UnlockPhoneWinsOnThePatternEitherWay(string play, int level) => Sandbox.Run(v =>
     {
-        string[] arg = Arg().Split(',');
-        R7UnlockPhone game = Single<R7UnlockPhone>(13, int.Parse(arg[1]));
+        R7UnlockPhone game = Play.Single<R7UnlockPhone>(13, int.Parse(v[1]), Reports);
         // Levels 1 and 2 use nine of the twelve dots.
-        Assert.Equal(int.Parse(arg[1]) <= 2 ? 9 : 12, game.listDots.Count(d => d.gameObject.activeSelf));
+        Assert.Equal(int.Parse(v[1]) <= 2 ? 9 : 12, game.listDots.Count(d => d.gameObject.activeSelf));
         // The preview: one blue line per step of the pattern, dot to dot.
         LineRenderer[] preview = game.linesPatternParent.GetComponentsInChildren<LineRenderer>();
         Assert.NotEmpty(preview);
         var points = new[] { preview[0].GetPosition(0) }.Concat(preview.Select(l => l.GetPosition(1)));
         List<R7Dot> pattern = points.Select(p => game.listDots.First(d => d.transform.position.x == p.x && d.transform.position.y == p.y)).ToList();
-        if (arg[0] == "backward") pattern.Reverse();
-        if (arg[0] == "wrong") pattern[pattern.Count - 1] = game.listDots.First(d => !pattern.Contains(d));
-        if (arg[0] == "wait") Host.Wait(10);
+        if (v[0] == "backward") pattern.Reverse();
+        if (v[0] == "wrong") pattern[pattern.Count - 1] = game.listDots.First(d => !pattern.Contains(d));
+        if (v[0] == "wait") Host.Wait(10);
         else
         {
             Host.Drag("R7Single(Clone)/" + pattern[0].name, ContinuousGesturePhase.Started);
             foreach (R7Dot dot in pattern.Skip(1)) Host.Drag("R7Single(Clone)/" + dot.name, ContinuousGesturePhase.Updated);
             Host.Drag("R7Single(Clone)/" + pattern.Last().name, ContinuousGesturePhase.Ended);
         }
-        Reported(arg[0] == "forward" || arg[0] == "backward" ? ResultGame.Success : ResultGame.Lose);
-    });
+        Reported(v[0] == "forward" || v[0] == "backward" ? ResultGame.Success : ResultGame.Lose);
+    }, play, level.ToString());
 
     // M23 R8 Call: the number to dial is shown above the keypad; a key reports its digit on release. Every digit
     // in order wins; a wrong one turns that digit red and loses. Level 1 has the keys in order, level 2 reversed,
@@ -403,15 +342,15 @@ public class MiniGamesLRTests
     [InlineData("right", 4)]
     [InlineData("wrong", 1)]
     [InlineData("wait", 2)]
-    public void M23_R8CallWinsWhenTheNumberIsDialled(string play, int level) => Run(play + "," + level, () =>
+    public void M23_R8CallWinsWhenTheNumberIsDialled(string play, int level) => Sandbox.Run(v =>
     {
-        int dif = int.Parse(Arg().Split(',')[1]);
-        R8Call game = Single<R8Call>(1, dif);
+        int dif = int.Parse(v[1]);
+        R8Call game = Play.Single<R8Call>(1, dif, Reports);
         List<R8Target> digits = game.gridTargets.GetComponentsInChildren<R8Target>().ToList();
         Assert.Equal(dif < 3 ? 3 : 4, digits.Count);
         Func<string, string> key = d => game.listNumberButtons.First(k => k.ske.state.GetCurrent(0).Animation.Name == d).name;
         if (dif < 3) Assert.Equal(dif == 1 ? "1" : "9", game.listNumberButtons[0].ske.state.GetCurrent(0).Animation.Name);
-        string act = Arg().Split(',')[0];
+        string act = v[0];
         if (act == "wait") Host.Wait(10);
         foreach (R8Target digit in digits.Take(act == "right" ? digits.Count : act == "wrong" ? 1 : 0))
         {
@@ -422,5 +361,5 @@ public class MiniGamesLRTests
         if (act == "wrong") Assert.Equal(Color.red, digits[0].ske.skeleton.GetColor());
         Reported(act == "right" ? ResultGame.Success : ResultGame.Lose);
         if (act == "right") Assert.Equal(digits[0].number + "W", digits[0].ske.state.GetCurrent(0).Animation.Name);
-    });
+    }, play, level.ToString());
 }

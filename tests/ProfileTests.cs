@@ -24,15 +24,6 @@ public class ProfileTests
 
     static string Label(string path) { return Shown(path) ? Host.Find(path).GetComponent<UILabel>().text : ""; }
 
-    static string Logged(Action action)
-    {
-        TextWriter old = Console.Out;
-        var log = new StringWriter();
-        Console.SetOut(log);
-        try { action(); } finally { Console.SetOut(old); }
-        return log.ToString();
-    }
-
     /// <summary>A button of the tutorial's overlay, which has buttons named as the screens' own.</summary>
     static string Guide(string button) { return GameManager.Instance.tutorialDirector.panelTutorial.name + "/" + button; }
 
@@ -82,7 +73,7 @@ public class ProfileTests
         Play.Start();
         OpenAchievements();
         Assert.True(Shown("Achievement1/buttonClaim"));
-        string log = Logged(() => Claim(1));
+        string log = Play.Logged(() => Claim(1));
 
         Assert.Contains("unlock achievement achievement_1_1", log);
         Assert.Equal(5, PlayerPrefs.GetInt("PLAYER_GEMS"));
@@ -127,13 +118,13 @@ public class ProfileTests
         // The start's sign-in failed; now the player has an account on the device.
         GooglePlayConnection.PlayerSignedIn = true;
         OpenProfile();
-        string first = Logged(() => Host.Click("buttonLeaderboards", "ProfileManager.OpenLeaderboards"));
+        string first = Play.Logged(() => Host.Click("buttonLeaderboards", "ProfileManager.OpenLeaderboards"));
         Assert.Contains("sign-in succeeded", first);
         Assert.DoesNotContain("leaderboards UI", first);
-        Assert.Contains("leaderboards UI" + Environment.NewLine, Logged(() => Host.Click("buttonLeaderboards", "ProfileManager.OpenLeaderboards")));
+        Assert.Contains("leaderboards UI" + Environment.NewLine, Play.Logged(() => Host.Click("buttonLeaderboards", "ProfileManager.OpenLeaderboards")));
 
         Host.Click("panelProfile/buttonAchievements", "PanelProfile.OnAchievements");
-        Assert.Contains("submit score 105 to HappinessEarned", Logged(() => Claim(12)));
+        Assert.Contains("submit score 105 to HappinessEarned", Play.Logged(() => Claim(12)));
         Assert.Equal(5, PlayerPrefs.GetInt("PLAYER_HAPPINESS"));
         Assert.Equal(0, PlayerPrefs.GetInt("PLAYER_GEMS"));
     });
@@ -184,7 +175,7 @@ public class ProfileTests
         Save("PLAYER_GAMES_PLAYED", 10);
         Play.Start();
         OpenAchievements();
-        string log = Logged(() => { Claim(1); Host.Click("panelShowMessage", "PanelShowMessage.OnOk"); Claim(1); Claim(1); });
+        string log = Play.Logged(() => { Claim(1); Host.Click("panelShowMessage", "PanelShowMessage.OnOk"); Claim(1); Claim(1); });
         Assert.True(log.IndexOf("achievement_1_1") < log.IndexOf("achievement_1_2") && log.IndexOf("achievement_1_2") < log.IndexOf("achievement_1_3"));
         Assert.Equal(35, PlayerPrefs.GetInt("PLAYER_GEMS"));
         Assert.Equal(35, PlayerPrefs.GetInt("PLAYER_GEMS_EARNED"));
@@ -244,7 +235,7 @@ public class ProfileTests
     {
         Play.Start();
         OpenProfile();
-        string log = Logged(() => { Host.Click("buttonLeaderboards", "ProfileManager.OpenLeaderboards"); Host.Click("buttonLeaderboards", "ProfileManager.OpenLeaderboards"); });
+        string log = Play.Logged(() => { Host.Click("buttonLeaderboards", "ProfileManager.OpenLeaderboards"); Host.Click("buttonLeaderboards", "ProfileManager.OpenLeaderboards"); });
         Assert.Equal(2, log.Split("sign-in failed").Length - 1);
         Assert.DoesNotContain("leaderboards UI", log);
         Assert.False(GameManager.Instance.isCenterConnected);

@@ -4,25 +4,6 @@ using Xunit;
 
 public class RunTests
 {
-    /// <summary>Play, 1 Player, then the difficulty button, as the player taps them; returns once the
-    /// first minigame's round runs.</summary>
-    static void StartRun(string difficulty)
-    {
-        Host.Click("buttonPlay", "PanelMainScreen.OnPlay");
-        Host.Wait(1);
-        Host.Click("buttonSingle", "PanelMainScreen.OnPlayer1");
-        Host.Wait(1);
-        Host.Click("button" + difficulty, "PanelMainScreen.On" + difficulty);
-        Host.Wait(2.5f);
-    }
-
-    /// <summary>Runs the game until done holds, for at most a minute.</summary>
-    static void Until(System.Func<bool> done)
-    {
-        for (int frame = 0; frame < 30 * 60 && !done(); frame++) UnityEngine.FrameLoop.Step();
-        Assert.True(done());
-    }
-
     /// <summary>What each heart of the finish panel plays.</summary>
     static string[] Hearts(GameDirector game)
     {
@@ -44,7 +25,7 @@ public class RunTests
     public void J05_PauseFreezesTheRoundThenResumesOrGoesHome() => Sandbox.Run(() =>
     {
         Play.Start();
-        StartRun("Easy");
+        Play.StartRun("Easy");
         UISlider bar = Object.FindObjectOfType<PanelInfoGameSingle>().gameBarTime.timeBar;
         Host.Click("buttonPause", "PanelInfoGameBase.OnPause");
         float frozen = bar.value;
@@ -73,8 +54,8 @@ public class RunTests
         Play.FinishTutorials();
         PlayerPrefs.SetInt("CURRENT_TUTORIAL_GEMS_PHASE", 0);
         Host.Boot();
-        StartRun("Easy");
-        Until(() => GameManager.Instance.tutorialDirector.isRunningGems);
+        Play.StartRun("Easy");
+        Play.Until(() => GameManager.Instance.tutorialDirector.isRunningGems, 60);
         TapTutorial(6);
         Assert.Equal(15, GameManager.Instance.playerDirector.gems);
         Host.Wait(1);
@@ -116,7 +97,7 @@ public class RunTests
         Host.Boot();
         // This seed shuffles B2FindBit to the front of the unlocked minigames.
         Random.InitState(2);
-        StartRun("Easy");
+        Play.StartRun("Easy");
         GameDirector game = GameManager.Instance.gameDirector;
         Assert.Equal(1, game.currentMiniGame.difficultyLevel);
         Transform look = System.Array.Find(Object.FindObjectsOfType<B2Character>(), c => c.isCorrect).transform;
@@ -124,12 +105,12 @@ public class RunTests
         Host.Wait(4);
         Assert.Equal(GameDirector.TypeFinishGame.Success, game.typeFinishGame);
         Assert.Equal(1, PlayerPrefs.GetInt("PLAYER_MAXLEVEL_EASY", 0));
-        Until(() => game.currentMiniGame != null);
+        Play.Until(() => game.currentMiniGame != null, 60);
         Host.Wait(14);
         Assert.Equal(GameDirector.TypeFinishGame.Lose, game.typeFinishGame);
         Assert.Equal(new[] { "FallLook", "FallLook", "Fall" }, Hearts(game));
         PanelGameOver over = game.panelGameScene.panelGameOver;
-        Until(() => over.gameObject.activeInHierarchy);
+        Play.Until(() => over.gameObject.activeInHierarchy, 60);
         Assert.Equal("7", over.labGems.text);
 
         Host.Click("panelGameOver", "PanelGameOver.OnLife");
@@ -137,7 +118,7 @@ public class RunTests
         Assert.Equal(new[] { "Life", "Empty", "Empty" }, Hearts(game));
         Host.Wait(4);
         Assert.True(game.currentMiniGame != null);
-        Until(() => over.gameObject.activeInHierarchy);
+        Play.Until(() => over.gameObject.activeInHierarchy, 60);
         Host.Click("panelGameOver", "PanelGameOver.OnLife");
         Assert.Equal(2, GameManager.Instance.playerDirector.gems);
         Assert.True(GameManager.Instance.menuDirector.panelShowMessage.listPanels[(int)PanelShowMessage.TypePanel.BuyMessage].gameObject.activeInHierarchy);
@@ -155,7 +136,7 @@ public class RunTests
         Play.FinishTutorials();
         PlayerPrefs.SetInt("PLAYER_MAXLEVEL_MEDIUM", BalanceManager.maxLevelMediumUnlockHard);
         Host.Boot();
-        StartRun("Hard");
+        Play.StartRun("Hard");
         GameDirector game = GameManager.Instance.gameDirector;
         int[] levels = { 4, 5, 5 };
         for (int streak = 0; streak < 3; streak++)

@@ -1,6 +1,5 @@
 // Settings, language, Facebook, sharing and game services (J29-J36), driven from the main menu as a
 // player would; Facebook and the game services are signed out unless a test sets an account up.
-using System;
 using System.Globalization;
 using System.IO;
 using Facebook.Unity;
@@ -16,15 +15,6 @@ public class SettingsTests
         Host.Click("panelMainMenuButtons/avatar", "PanelMainMenuButtons.OnProfile");
         Host.Click("panelProfile/buttonFriends", "PanelProfile.OnFriends");
         Host.Wait(0.5f);
-    }
-
-    static string Logged(Action action)
-    {
-        TextWriter old = Console.Out;
-        var log = new StringWriter();
-        Console.SetOut(log);
-        try { action(); } finally { Console.SetOut(old); }
-        return log.ToString();
     }
 
     static string Label(string path) { return Host.Find(path).GetComponent<UILabel>().text; }
@@ -83,7 +73,7 @@ public class SettingsTests
         OpenFriends();
         Host.Click("0_InviteFriend", "FriendsManager.ActionFacebook");
         PlayerPrefsX.SetBool("PROFILE_ALERT", false);
-        string log = Logged(() => Host.Click("0_InviteFriend", "FriendsManager.ActionFacebook"));
+        string log = Play.Logged(() => Host.Click("0_InviteFriend", "FriendsManager.ActionFacebook"));
         Assert.Contains("app invite dialog", log);
         Assert.Equal(1, PlayerPrefs.GetInt("PLAYER_SHARE_INVITATIONS"));
         Assert.True(PlayerPrefsX.GetBool("PROFILE_ALERT"));
@@ -102,14 +92,14 @@ public class SettingsTests
         popup.ShowBestScore();
         Host.Wait(1f);
         Assert.Contains("labBestScore: My best score!", Host.Show());
-        string log = Logged(() => Host.Click("BestScore/ButtonShare", "PanelShowMessage.OnShareBestScore"));
+        string log = Play.Logged(() => Host.Click("BestScore/ButtonShare", "PanelShowMessage.OnShareBestScore"));
         Assert.Contains("share My best score!: My best score: 7 (Medium) Come and play with me!", log.Replace("\n", " "));
         Assert.Contains("with an image", log);
         Host.Click("BestScore/ButtonOk", "PanelShowMessage.OnOk");
         Assert.Null(Host.Find("panelShowMessage"));
 
         popup.ShowAchievement("AC1_1");
-        log = Logged(() => Host.Click("Achievement/ButtonShare", "PanelShowMessage.OnShareAchievement"));
+        log = Play.Logged(() => Host.Click("Achievement/ButtonShare", "PanelShowMessage.OnShareAchievement"));
         Assert.Contains("share New achievement!: I completed an achievement!", log);
         Texture2D avatar = Resources.Load<Texture2D>("AvatarsAchievements/AC1_1"), shared = popup.widgetAchievement.imageShareFinal;
         Assert.Equal(avatar.GetPixel(0, 0), shared.GetPixel(popup.widgetAchievement.posX, popup.widgetAchievement.posY));
@@ -118,7 +108,7 @@ public class SettingsTests
         Host.Click("Achievement/ButtonOk", "PanelShowMessage.OnOk");
 
         popup.ShowCostumes("R_O_1");
-        log = Logged(() => Host.Click("Costumes/ButtonShare", "PanelShowMessage.OnShareCostumes"));
+        log = Play.Logged(() => Host.Click("Costumes/ButtonShare", "PanelShowMessage.OnShareCostumes"));
         Assert.Contains("share New achievement!: Look at my new costume!", log);
     });
 
@@ -138,7 +128,7 @@ public class SettingsTests
         Host.Click("buttonNotifications", "PanelSettings.OnNotifications");
         Assert.False(GameManager.Instance.isNotificationsOn);
 
-        string log = Logged(() =>
+        string log = Play.Logged(() =>
         {
             Host.Click("ButtonTerms", "PanelSettings.OnTerms");
             Host.Click("ButtonPrivacy", "PanelSettings.OnPrivacy");
@@ -258,11 +248,11 @@ public class SettingsTests
         Account();
         Play.Start();
         OpenSettings();
-        string log = Logged(() => Host.Click("buttonFacebook", "PanelSettings.OnFacebookLogin"));
+        string log = Play.Logged(() => Host.Click("buttonFacebook", "PanelSettings.OnFacebookLogin"));
         Assert.Contains("Analytics FacebookConnect: 10, Ana, female", log);
         Host.Click("buttonFacebook", "PanelSettings.OnFacebookLogin");
         PlayerPrefsX.SetBool("PROFILE_ALERT", false);
-        log = Logged(() => Host.Click("buttonFacebook", "PanelSettings.OnFacebookLogin"));
+        log = Play.Logged(() => Host.Click("buttonFacebook", "PanelSettings.OnFacebookLogin"));
         Assert.DoesNotContain("FacebookConnect", log);
         Assert.False(PlayerPrefsX.GetBool("PROFILE_ALERT"));
         Assert.Contains("labFacebook: Log out", Host.Show());

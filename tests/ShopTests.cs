@@ -103,12 +103,7 @@ public class ShopTests
         Assert.Null(Host.Find("StarterPack"));
         Assert.Contains("labFree: Free", Host.Show());
 
-        TextWriter console = Console.Out;
-        var log = new StringWriter();
-        Console.SetOut(log);
-        try { GameManager.Instance.purchaseDirector.RestorePurchases(); }
-        finally { Console.SetOut(console); }
-        Assert.Contains("Not supported on this platform", log.ToString());
+        Assert.Contains("Not supported on this platform", Play.Logged(() => GameManager.Instance.purchaseDirector.RestorePurchases()));
         Assert.Equal(500, PlayerPrefs.GetInt("PLAYER_GEMS"));
     });
 
@@ -117,13 +112,9 @@ public class ShopTests
     {
         Play.Start();
         UnityPurchasing.StorePays = true;
-        Host.Click("buttonPlay", "PanelMainScreen.OnPlay");
-        Host.Wait(1);
-        Host.Click("buttonSingle", "PanelMainScreen.OnPlayer1");
-        Host.Wait(1);
-        Host.Click("buttonEasy", "PanelMainScreen.OnEasy");
+        Play.StartRun("Easy");
         GameObject over = GameManager.Instance.gameDirector.panelGameScene.panelGameOver.gameObject;
-        for (int frame = 0; frame < 30 * 60 && !over.activeInHierarchy; frame++) FrameLoop.Step();
+        Play.Until(() => over.activeInHierarchy, 60);
         Host.Click("panelGameOver", "PanelGameOver.OnLife");
         Assert.Contains("labBuyGems: ", Host.Show());
         Assert.Equal("$0.01", Label("item1/labPrice"));

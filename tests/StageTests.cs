@@ -327,12 +327,7 @@ public class StageTests
         PlaneWaited(Number(a[0]));
         Host.Boot();
         Assert.False(Visible("alertPlane"));
-        Host.Click("buttonPlay", "PanelMainScreen.OnPlay");
-        Host.Wait(1);
-        Host.Click("buttonSingle", "PanelMainScreen.OnPlayer1");
-        Host.Wait(1);
-        Host.Click("buttonEasy", "PanelMainScreen.OnEasy");
-        Host.Wait(2.5f);
+        Play.StartRun("Easy");
         Host.Click("buttonPause", "PanelInfoGameBase.OnPause");
         Host.Click("panelPause", "PanelPause.OnHome");
         Host.Wait(2);
