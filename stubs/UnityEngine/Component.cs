@@ -76,17 +76,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine " + methodName + " not found on " + name);
                 return null;
             }
-            var co = StartCoroutine((IEnumerator)m.Invoke(this, value == null ? null : new object[] { value }));
-            if (co != null) co.methodName = methodName;
-            return co;
-        }
-
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
-
-        public void StopCoroutine(string methodName)
-        {
-            foreach (Coroutine co in FrameLoop.routines)
-                if (co.owner == this && co.methodName == methodName) co.done = true;
+            return StartCoroutine((IEnumerator)m.Invoke(this, value == null ? null : new object[] { value }));
         }
 
         public void StopAllCoroutines()

@@ -23,7 +23,6 @@ namespace UnityEngine
     {
         internal readonly MonoBehaviour owner;
         readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
-        internal string methodName;
         internal bool done;
         object waiting;
         double resumeAt;

@@ -142,8 +142,6 @@ namespace UnityEngine
                 Debug.LogError("SendMessage " + methodName + " has no receiver on " + name);
         }
 
-        public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
-
         /// <summary>The first active object with that name, in every loaded scene.</summary>
         public static GameObject Find(string name)
         {

@@ -2,7 +2,7 @@
 // host reports collisions and triggers by sending OnCollisionEnter/OnTriggerEnter... with these carriers.
 namespace UnityEngine
 {
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+    public enum ForceMode { Force, Impulse }
     public enum RigidbodyType2D { Dynamic, Kinematic, Static }
 
     public static class Physics
@@ -21,15 +21,11 @@ namespace UnityEngine
         public bool isKinematic;
         public bool useGravity = true;
         public float drag;
-        public float mass = 1f;
 
-        /// <summary>Changes the velocity as the force would over one step; no motion is simulated.</summary>
+        /// <summary>Changes the velocity as the force would over one step (a mass of 1); no motion is simulated.</summary>
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
         {
-            if (isKinematic) return;
-            float k = mode == ForceMode.Impulse ? 1f / mass : mode == ForceMode.VelocityChange ? 1f
-                : mode == ForceMode.Force ? Time.fixedDeltaTime / mass : Time.fixedDeltaTime;
-            velocity += force * k;
+            if (!isKinematic) velocity += mode == ForceMode.Impulse ? force : force * Time.fixedDeltaTime;
         }
     }
 
@@ -47,13 +43,11 @@ namespace UnityEngine
 
     public class BoxCollider : Collider
     {
-        public Vector3 center;
         public Vector3 size = Vector3.one;
     }
 
     public class SphereCollider : Collider
     {
-        public Vector3 center;
         public float radius = 0.5f;
     }
 

@@ -15,7 +15,6 @@ namespace UnityEngine
         public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
         /// <summary>Both ends included.</summary>
         public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
-        public static float value { get { return (float)rng.NextDouble(); } }
     }
 
     public static class Time
@@ -23,11 +22,9 @@ namespace UnityEngine
         public const float frameStep = 1f / 30f;
         public static float timeScale = 1f;
         public static float deltaTime { get { return frameStep * timeScale; } }
-        public static float unscaledDeltaTime { get { return frameStep; } }
         public static float fixedDeltaTime { get { return frameStep; } }
         public static float time { get { return (float)FrameLoop.scaledTime; } }
         public static float realtimeSinceStartup { get { return (float)FrameLoop.realTime; } }
-        public static int frameCount { get { return FrameLoop.frame; } }
     }
 
     public static class Debug

@@ -221,12 +221,8 @@ namespace UnityEngine
         public WWW(string url)
         {
             if (url.StartsWith("file://") && File.Exists(url.Substring(7))) data = File.ReadAllBytes(url.Substring(7));
-            else error = "cannot reach " + url;
         }
 
-        public string error { get; private set; }
-        public bool isDone { get { return true; } }
-        public byte[] bytes { get { return data; } }
 
         public Texture2D texture
         {

@@ -46,7 +46,6 @@ namespace UnityEngine
 
         public Transform root { get { return mParent == null ? this : mParent.root; } }
         public int childCount { get { return children.Count; } }
-        public Transform GetChild(int index) { return children[index]; }
 
         public Transform Find(string childName)
         {
