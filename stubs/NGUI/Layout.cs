@@ -4,9 +4,9 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
-public class UIGrid : MonoBehaviour
+/// <summary>What grids and tables share: they lay out on Start, and on the next Update after repositionNow.</summary>
+public abstract class UIWidgetContainer : MonoBehaviour
 {
-    public float cellWidth = 200f;
     public bool repositionNow;
 
     void Start() { Reposition(); }
@@ -20,8 +20,15 @@ public class UIGrid : MonoBehaviour
         }
     }
 
+    public abstract void Reposition();
+}
+
+public class UIGrid : UIWidgetContainer
+{
+    public float cellWidth = 200f;
+
     /// <summary>Puts the active children in one row, cellWidth apart, ordered by name.</summary>
-    public void Reposition()
+    public override void Reposition()
     {
         int i = 0;
         foreach (Transform t in Children(transform))
@@ -36,23 +43,10 @@ public class UIGrid : MonoBehaviour
     }
 }
 
-public class UITable : MonoBehaviour
+public class UITable : UIWidgetContainer
 {
-    public bool repositionNow;
-
-    void Start() { Reposition(); }
-
-    void Update()
-    {
-        if (repositionNow)
-        {
-            repositionNow = false;
-            Reposition();
-        }
-    }
-
     /// <summary>Puts the active children in one row, each as wide as its widget, ordered by name.</summary>
-    public void Reposition()
+    public override void Reposition()
     {
         float x = 0f;
         foreach (Transform t in UIGrid.Children(transform))
