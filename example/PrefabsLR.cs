@@ -20,6 +20,8 @@ public static partial class MiniGames
             end[i].localPosition = new Vector3(3.5f * (i - 1), -4f, 0f);
         }
         game.boxPrefab.tag = "Element";
+        // Twenty rows 0.6 s apart, then the last boxes' 2 s run past the player: 15 s of bar.
+        game.panelPrefab.barSpeed = 1 / 15f;
         Collide(game.boxPrefab.gameObject, 2f);
         Collide(game.player.gameObject, 1f);
         return game;

@@ -24,11 +24,14 @@ public class CharacterMainMenu : MonoBehaviour {
 		idAcc = PlayerPrefs.GetInt (codeChar + "_IDACCESORY", 0);
 		character.Setup (idCharacter);
 		character.ChangeSkin (idOutfit, idHead, idAcc);
-		EventsManager.OnChangeCharacter += Change;
 		widgetText.gameObject.SetActive (false);
 	}
 
-	void OnDestroy(){
+	void OnEnable(){
+		EventsManager.OnChangeCharacter += Change;
+	}
+
+	void OnDisable(){
 		EventsManager.OnChangeCharacter -= Change;
 	}
 

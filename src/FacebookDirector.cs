@@ -61,6 +61,7 @@ public class FacebookDirector : MonoBehaviour {
         Facebook.Unity.FB.LogOut();
         GameManager.Instance.menuDirector.panelSettings.SetLabelFacebook();
         GameManager.Instance.menuDirector.panelProfile.friendsManager.listFriendItems = new List<FriendItem>();
+        friends.Clear();
     }
 
     /// <summary>

@@ -37,6 +37,7 @@ public class ItemMiniGame : MonoBehaviour {
 			isActive = true;
 		} else {
 			this.gameObject.SetActive(false);
+			isUnlocked = false;
 			isActive = false;
 		}
 	}

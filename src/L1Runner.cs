@@ -45,17 +45,20 @@ public class L1Runner : MiniGameBase
         switch (difficultyLevel)
         {
             case 1:
-                // Random.Range with ints excludes the upper bound, so this always loads L1Dif1_1.
-                // Other levels load nothing and leave listBoxes null.
+                // Random.Range with ints excludes the upper bound, so each level loads its file _1.
                 LoadFileBoxes("L1Dif1_" + Random.Range(1, 2));
                 break;
             case 2:
+                LoadFileBoxes("L1Dif2_" + Random.Range(1, 2));
                 break;
             case 3:
+                LoadFileBoxes("L1Dif3_" + Random.Range(1, 2));
                 break;
             case 4:
+                LoadFileBoxes("L1Dif4_" + Random.Range(1, 2));
                 break;
             case 5:
+                LoadFileBoxes("L1Dif5_" + Random.Range(1, 2));
                 break;
         }
 
@@ -108,6 +111,13 @@ public class L1Runner : MiniGameBase
             // Empty rows still take a 0.6 s slot, so they act as gaps in the pattern.
             listBoxes.RemoveAt(0);
             yield return new WaitForSeconds(0.6f);
+        }
+        // The round is won once the last row's boxes have run past the player without a hit.
+        if (listBoxes.Count == 0)
+        {
+            yield return new WaitForSeconds(boxPrefab.timeToComplete);
+            if (GameManager.Instance.gameRuning)
+                StartCoroutine(WaitToShowWin(0.5f, 1.5f));
         }
     }
 

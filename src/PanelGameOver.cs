@@ -18,6 +18,15 @@ public class PanelGameOver : MonoBehaviour {
 	private int currentHappiness;
 	private int gemsCosts;
 
+	// Gems bought while the screen is up show at once.
+	void OnEnable(){
+		EventsManager.OnChangePlayerStats += PunchGems;
+	}
+
+	void OnDisable(){
+		EventsManager.OnChangePlayerStats -= PunchGems;
+	}
+
 	/// <summary>
 	/// The run's happiness was credited as it was earned; here it is only counted up on screen.
 	/// </summary>

@@ -82,12 +82,12 @@ public class PanelManageProfile : MonoBehaviour
         profile.Avatar = texAvatar;
         profile.AvatarBytes = texAvatar.EncodeToPNG();
         RenderTexture.active = lastRender;
+        profile.Active = true;
         if (IsNewProfile)
         {
             // A new profile takes the current profile count as its ID, so IDs run 0, 1, 2... in
             // creation order.
             profile.ID = SaveLoadProfiles.amountProfiles;
-            profile.Active = true;
             GameManager.Instance.menuDirector.panelMultiplayer.OnAddButtonProfile(profile);
         }
         else

@@ -42,7 +42,9 @@ public class PanelPause : MonoBehaviour
 
     public void OnSound()
     {
-
+        AudioManager.Instance.soundController.PsUiTouch();
+        GameManager.Instance.isSoundOn = !GameManager.Instance.isSoundOn;
+        EventsManager.CastChangeSound();
     }
 
     public void OnMusic()

@@ -43,18 +43,18 @@ public class MiniGamesLRTests
         b.SendMessage("OnTriggerEnter", a.GetComponent<Collider>(), SendMessageOptions.DontRequireReceiver);
     }
 
-    // M13 L1 Runner: swipes move the runner between three lanes; a box in its lane ends the run. It has no win:
-    // dodging every box still ends in a loss when time is up (the first commit's game has no win path).
+    // M13 L1 Runner: swipes move the runner between three lanes; a box in its lane ends the run, and the run is
+    // won once the last of the level's twenty rows has passed.
     [Theory]
     [InlineData("dodge")]
     [InlineData("stay")]
-    public void M13_L1RunnerLosesOnABoxOrWhenTimeIsUp(string play) => Sandbox.Run(v =>
+    public void M13_L1RunnerWinsPastTheLastRowAndLosesOnABox(string play) => Sandbox.Run(v =>
     {
-        L1Runner game = Play.Single<L1Runner>(8, 1, Reports);
+        L1Runner game = Play.Single<L1Runner>(8, 2, Reports);
         GameObject player = game.player.gameObject;
         int hits = 0;
         float seconds = 0;
-        while (GameManager.Instance.gameRuning && seconds < 12)
+        while (GameManager.Instance.gameRuning && seconds < 16)
         {
             if (v[0] == "dodge" && !game.player.isSliding)
             {
@@ -75,15 +75,14 @@ public class MiniGamesLRTests
         if (v[0] == "dodge")
         {
             Assert.Equal(0, hits);
-            Assert.InRange(seconds, 9.5f, 10.5f);
+            Assert.InRange(seconds, 13.5f, 14.5f);
+            Reported(ResultGame.Success);
+            return;
         }
-        else
-        {
-            // The first row brings a box down the middle lane, where the runner starts.
-            Assert.Equal(1, hits);
-            Assert.InRange(seconds, 1.4f, 2f);
-            Assert.Equal("HitLoose", game.player.ske.state.GetCurrent(0).Animation.Name);
-        }
+        // The first row brings a box down the middle lane, where the runner starts.
+        Assert.Equal(1, hits);
+        Assert.InRange(seconds, 1.4f, 2f);
+        Assert.Equal("HitLoose", game.player.ske.state.GetCurrent(0).Animation.Name);
         Reported(ResultGame.Lose);
     }, play);
 

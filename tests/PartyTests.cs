@@ -154,6 +154,8 @@ public class PartyTests
         Assert.True(snapshot.LoadImage(File.ReadAllBytes(Application.persistentDataPath + "/ProfileAvatar0.png")));
         Assert.Equal(215, snapshot.width);
         Assert.Equal(1, PlayerPrefs.GetInt("PLAYER_PROFILES_CREATED"));
+        // The beach's Bit keeps its own look.
+        Assert.Equal(-1, PlayerPrefs.GetInt("B_IDHEAD", -1));
     }
 
     [Fact]
@@ -181,6 +183,7 @@ public class PartyTests
         SaveProfile("Ann");
         SaveProfile("Bea", "ButtonProfile0");
         Assert.Equal("Bea", Label("ButtonProfile0/labName"));
+        Assert.True(File.Exists(Application.persistentDataPath + "/Profile0.pf"));
         Assert.Equal(1, PlayerPrefs.GetInt("PLAYER_PROFILES_CREATED"));
         Host.Click("ButtonProfile0/buttonEdit", "ButtonProfile.OnButtonEdit");
         Assert.Equal("Bea", Host.Find("inputName").GetComponent<UIInput>().value);

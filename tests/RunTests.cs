@@ -33,6 +33,8 @@ public class RunTests
         Assert.Equal(0f, Time.timeScale);
         Assert.Equal(frozen, bar.value);
         Assert.Equal(1f, Object.FindObjectOfType<PanelPause>().panel.alpha);
+        Host.Click("panelPause", "PanelPause.OnSound");
+        Assert.False(PlayerPrefsX.GetBool("SOUND_ACTIVE", true));
 
         Host.Click("panelPause", "PanelPause.OnPlay");
         Host.Wait(1);

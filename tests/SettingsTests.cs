@@ -45,6 +45,9 @@ public class SettingsTests
         Host.Wait(1.5f);
         Assert.Contains("labFacebook: Log in", Host.Show());
         Assert.False(FB.IsLoggedIn);
+        Host.Click("ButtonBack", "PanelSettings.OnBack");
+        OpenFriends();
+        Assert.Null(Host.Find("FriendItem_00001"));
     });
 
     [Fact]

@@ -120,7 +120,7 @@ public class ShopTests
         Assert.Equal("$0.01", Label("item1/labPrice"));
         Assert.Equal("50", Label("item1/labCoin"));
         Host.Click("item1");
-        Assert.Equal(50, PlayerPrefs.GetInt("PLAYER_GEMS_EARNED"));
+        Assert.Equal("50", Label("panelGameOver/labGems"));
         Host.Click("BuyMessage/ButtonOk", "PanelShowMessage.OnOk");
         int cost = int.Parse(Label("panelGameOver/labGemsCost"));
         Host.Click("panelGameOver", "PanelGameOver.OnLife");

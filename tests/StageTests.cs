@@ -360,5 +360,7 @@ public class StageTests
         Host.Click("Tab2", "PanelCollectionScreen.OnTab", "Tab2");
         Assert.Contains("labComing: Coming soon", Host.Show());
         Assert.False(album.scroll.gameObject.activeSelf);
+        Host.Click("Tab0", "PanelCollectionScreen.OnTab", "Tab0");
+        Assert.Contains("labMinigames: Minigames 1/8 |", Host.Show());
     });
 }
