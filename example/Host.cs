@@ -6,6 +6,8 @@ using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using System.Text.RegularExpressions;
+using Spine.Unity;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -22,18 +24,30 @@ public static class Host
 
     public static void Wait(float seconds) { FrameLoop.Run(seconds); }
 
-    /// <summary>The active object at that path ("Name" or "Parent/Child"), or null.</summary>
+    /// <summary>The active object at that path ("Name" or "Parent/Child"; "[n]" at the end picks the n-th,
+    /// from 0, of the objects at that path), or null.</summary>
     public static GameObject Find(string path)
     {
+        int n = 0;
+        Match index = Regex.Match(path, @"^(.*)\[(\d+)\]$");
+        if (index.Success) { path = index.Groups[1].Value; n = int.Parse(index.Groups[2].Value); }
+        List<GameObject> all = FindAll(path);
+        return n < all.Count ? all[n] : null;
+    }
+
+    /// <summary>The active objects at that path, in the hierarchy's order.</summary>
+    static List<GameObject> FindAll(string path)
+    {
+        var found = new List<GameObject>();
         string[] parts = path.Split('/');
         foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
         {
             Transform at = t;
             int i = parts.Length - 1;
             while (i >= 0 && at != null && at.name == parts[i]) { at = at.parent; i--; }
-            if (i < 0) return t.gameObject;
+            if (i < 0) found.Add(t.gameObject);
         }
-        return null;
+        return found;
     }
 
     static GameObject Need(string path)
@@ -43,11 +57,14 @@ public static class Host
         return go;
     }
 
-    /// <summary>What an NGUI button does: OnClick on the object, or the handler it is wired to
-    /// ("Type.Method", with the arguments set on the button: numbers, words, enum names or object paths).</summary>
+    /// <summary>What an NGUI button does: OnClick on the object, or the public method it is wired to
+    /// ("Type.Method", with the arguments set on the button: numbers, words, enum names or object paths).
+    /// NGUI touches only an enabled collider.</summary>
     public static void Click(string path, string handler = null, params string[] args)
     {
         GameObject go = Need(path);
+        Collider collider = go.GetComponent<Collider>();
+        if (collider != null && !collider.enabled) throw new ArgumentException("no enabled collider on " + path);
         if (handler == null)
         {
             go.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
@@ -55,8 +72,9 @@ public static class Host
         }
         string[] parts = handler.Split('.');
         MonoBehaviour target = FindHandler(go, parts[0]);
-        MethodInfo method = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-            .First(m => m.Name == parts[1] && m.GetParameters().Length == args.Length);
+        MethodInfo method = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
+            .FirstOrDefault(m => m.Name == parts[1] && !m.IsSpecialName && m.GetParameters().Length == args.Length);
+        if (method == null) throw new ArgumentException("no public method " + handler + " taking " + args.Length + " arguments");
         ParameterInfo[] ps = method.GetParameters();
         object result = method.Invoke(target, args.Select((a, i) => Convert(a, ps[i].ParameterType)).ToArray());
         if (result is System.Collections.IEnumerator) target.StartCoroutine((System.Collections.IEnumerator)result);
@@ -200,6 +218,53 @@ public static class Host
         return sb.ToString().TrimEnd();
     }
 
+    /// <summary>What the screen draws: each active object under the path, or of the running minigame and its
+    /// panel, by a path that finds it, with its sprite or texture, text, Spine skin and animation, line points,
+    /// colour, position and z rotation.</summary>
+    public static string Look(string path = null)
+    {
+        // Each root with the path its objects' paths start from.
+        var roots = new Dictionary<GameObject, string>();
+        if (path != null) roots[Need(path)] = Regex.Replace(path, @"\[\d+\]$", "");
+        else
+            foreach (MiniGameBase m in UnityEngine.Object.FindObjectsOfType<MiniGameBase>())
+            {
+                roots[m.gameObject] = m.name;
+                if (m.panelBase != null) roots[m.panelBase.gameObject] = m.panelBase.name;
+            }
+        var sb = new StringBuilder();
+        foreach (KeyValuePair<GameObject, string> root in roots)
+            foreach (Transform t in root.Key.GetComponentsInChildren<Transform>())
+            {
+                string at = "";
+                for (Transform p = t; p != root.Key.transform; p = p.parent) at = "/" + p.name + at;
+                at = root.Value + at;
+                List<GameObject> same = FindAll(at);
+                if (same.Count > 1) at += "[" + same.IndexOf(t.gameObject) + "]";
+                sb.Append(at).Append(':').Append(Drawn(t.gameObject)).Append('\n');
+            }
+        return sb.ToString().TrimEnd();
+    }
+
+    static string Drawn(GameObject go)
+    {
+        var sb = new StringBuilder();
+        UIWidget widget = go.GetComponent<UIWidget>();
+        if (widget is UISprite) sb.Append(" sprite ").Append(((UISprite)widget).spriteName);
+        if (widget is UITexture && ((UITexture)widget).mainTexture != null) sb.Append(" texture ").Append(((UITexture)widget).mainTexture.name);
+        if (widget is UILabel) sb.Append(" text \"").Append(((UILabel)widget).text.Replace("\n", " ")).Append('"');
+        if (widget != null) sb.Append(" color ").Append(widget.color);
+        SkeletonAnimation ske = go.GetComponent<SkeletonAnimation>();
+        if (ske != null)
+            sb.Append(" skin ").Append(ske.skeleton.SkinName).Append(" anim ").Append(ske.state.GetCurrent(0).Animation.Name)
+                .Append(" color ").Append(ske.skeleton.GetColor());
+        LineRenderer line = go.GetComponent<LineRenderer>();
+        if (line != null) sb.Append(" line ").Append(string.Join(" ", line.positions)).Append(" color ").Append(line.startColor);
+        sb.Append(" pos ").Append(go.transform.position);
+        if (go.transform.eulerAngles.z != 0) sb.Append(" rot ").Append(Mathf.RoundToInt(go.transform.eulerAngles.z));
+        return sb.ToString();
+    }
+
     /// <summary>Runs one typed command and returns what it shows.</summary>
     public static string Run(string line)
     {
@@ -223,6 +288,7 @@ public static class Host
                     Contact(w[0], w[1], w[2], w.Length > 3 ? w[3] : "enter"); break;
                 case "type": Need(w[1]).GetComponent<UIInput>().value = string.Join(" ", w.Skip(2)); break;
                 case "show": return Show();
+                case "look": return Look(w.Length > 1 ? w[1] : null);
                 default: return "unknown command " + w[0];
             }
         }

@@ -2,6 +2,7 @@
 // input its code takes to a win and to a loss; then the rules with branches they rest on.
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Structs;
 using UnityEngine;
 using Xunit;
@@ -27,6 +28,12 @@ public class MiniGamesBTests
 
     /// <summary>Names an object so the host can tell it from its like-named clones.</summary>
     static string Label(Component c, string name) { c.name = name; return name; }
+
+    /// <summary>What the host's look shows for the object at that path: the word after what ("skin", "sprite").</summary>
+    static string Seen(string look, string path, string what)
+    {
+        return Regex.Match(look, "(^|\n)([^\n]*/)?" + Regex.Escape(path) + ":[^\n]* " + what + " (\\S*)").Groups[3].Value;
+    }
 
     [Theory, InlineData("win"), InlineData("timeout")]
     public void M01_PushBits_KnockingEveryTargetOffTheFloorWinsElseTheTimeOutLoses(string play) => Sandbox.Run(v =>
@@ -63,12 +70,17 @@ public class MiniGamesBTests
     [Theory, InlineData("win"), InlineData("wrong"), InlineData("timeout")]
     public void M03_FindBit_TappingTheLookAlikeWinsATapElsewhereOrTheTimeOutLoses(string play) => Sandbox.Run(v =>
     {
-        var panel = Play.Single<B2FindBit>(9, 3, results).panelBase.GetComponent<PanelB2FindBit>();
-        B2Character twin = panel.listCharacters[0];
-        Assert.Equal(new[] { twin.skeAcc.skeleton.SkinName, twin.skeHat.skeleton.SkinName },
-            new[] { panel.mainCharacter.skeAcc.skeleton.SkinName, panel.mainCharacter.skeHat.skeleton.SkinName });
-        if (v[0] == "win") Host.Click(twin.transform.parent.name + "/" + twin.name);
-        else if (v[0] == "wrong") Host.Click("BackCollider", "PanelB2FindBit.FinishError");
+        Play.Single<B2FindBit>(9, 3, results);
+        string look = Host.Run("look");
+        string Skins(string character) { return Seen(look, character + "/skeAcc", "skin") + Seen(look, character + "/skeHat", "skin"); }
+        string[] characters = Regex.Matches(look, @"\S*/Pos\d+/Character\(Clone\)(?=:)").Select(m => m.Value).ToArray();
+        string twin = characters.Single(c => Skins(c) == Skins("posMainChar/Character(Clone)"));
+        if (v[0] == "win") Assert.Equal("", Host.Run("click " + twin));
+        else if (v[0] == "wrong")
+        {
+            Assert.StartsWith("error: no enabled collider", Host.Run("click " + characters.First(c => c != twin)));
+            Host.Run("click BackCollider PanelB2FindBit.FinishError");
+        }
         Assert.Equal(Expected(v[0]), Result());
     }, play);
 
@@ -78,23 +90,23 @@ public class MiniGamesBTests
         Play.Party<B2FindBitMulti>(1, "Cooperative", 1, results);
         for (int round = 0; v[0] == "win" && round < 3; round++)
         {
-            B2CharacterMulti character = Object.FindObjectOfType<B2CharacterMulti>();
-            Pick("sprAcc", "ChangeAcc", "B2" + character.skeAcc.skeleton.SkinName);
-            Host.Click("buttonAcc", "PanelB2FindBitMulti.ButtonAcc");
-            Pick("sprHat", "ChangeHat", "B2" + character.skeHat.skeleton.SkinName);
-            Host.Click("buttonHat", "PanelB2FindBitMulti.ButtonHat");
+            string look = Host.Run("look");
+            Pick("sprAcc", "ChangeAcc", "B2" + Seen(look, "posMainCharP1/Character(Clone)/skeAcc", "skin"));
+            Host.Run("click buttonAcc PanelB2FindBitMulti.ButtonAcc");
+            Pick("sprHat", "ChangeHat", "B2" + Seen(look, "posMainCharP2/Character(Clone)/skeHat", "skin"));
+            Host.Run("click buttonHat PanelB2FindBitMulti.ButtonHat");
             Host.Wait(1.2f);
         }
-        Assert.Equal(v[0] == "win" ? "R6Check" : "R6CheckBack", Host.Find("check3").GetComponent<UISprite>().spriteName);
+        Assert.Equal(v[0] == "win" ? "R6Check" : "R6CheckBack", Seen(Host.Run("look check3"), "check3", "sprite"));
         Assert.Equal(Expected(v[0]), Result());
     }, play);
 
     /// <summary>Taps the picker until it shows the item (at most once round the list).</summary>
     static void Pick(string picker, string change, string item)
     {
-        for (int i = 0; i < 14 && Host.Find(picker).GetComponent<UISprite>().spriteName != item; i++)
-            Host.Click(picker, "PanelB2FindBitMulti." + change);
-        Assert.Equal(item, Host.Find(picker).GetComponent<UISprite>().spriteName);
+        for (int i = 0; i < 14 && Seen(Host.Run("look " + picker), picker, "sprite") != item; i++)
+            Host.Run("click " + picker + " PanelB2FindBitMulti." + change);
+        Assert.Equal(item, Seen(Host.Run("look " + picker), picker, "sprite"));
     }
 
     [Theory, InlineData("win"), InlineData("wrong"), InlineData("timeout")]
@@ -133,17 +145,18 @@ public class MiniGamesBTests
     [Theory, InlineData("win"), InlineData("wrong"), InlineData("timeout")]
     public void M07_BitHole_EachBallThroughTheAreaOfItsColourWinsAWrongAreaOrTheTimeOutLoses(string play) => Sandbox.Run(v =>
     {
-        var game = Play.Single<B4BitHole>(3, 3, results);
-        B4DropArea[] areas = Host.Find("Lab2").GetComponentsInChildren<B4DropArea>();
-        foreach (B4Ball ball in v[0] == "timeout" ? game.listBalls.Take(2) : game.listBalls)
+        Play.Single<B4BitHole>(3, 3, results);
+        string look = Host.Run("look");
+        for (int n = 0; n < (v[0] == "timeout" ? 2 : 3); n++)
         {
-            string name = Label(ball, "Ball" + ball.typeColor);
-            B4DropArea area = areas.First(a => (a.TargetColor == ball.typeColor) == (v[0] != "wrong" || ball != game.listBalls[0]));
-            Host.Drag(name, ContinuousGesturePhase.Started);
-            Host.Drag(name, ContinuousGesturePhase.Updated);
-            Host.Contact("trigger2d", name, "Lab2/" + area.name);
-            Host.Drag(name, ContinuousGesturePhase.Ended);
-            Host.Contact("trigger2d", name, "Lab2/Hole" + area.name.Substring(4));
+            // The ball's colour is its skin; an area's is its target's.
+            string ball = "Lab2/Ball(Clone)[" + n + "]", color = Seen(look, "Ball(Clone)/ske[" + n + "]", "skin");
+            int area = Enumerable.Range(0, 3).First(a => (Seen(look, "Lab2/Area" + a + "/Target", "skin") == color) == (v[0] != "wrong" || n > 0));
+            Assert.Equal("", Host.Run("drag " + ball + " started"));
+            Host.Run("drag " + ball + " updated");
+            Host.Run("trigger2d " + ball + " Lab2/Area" + area);
+            Host.Run("drag " + ball + " ended");
+            Host.Run("trigger2d " + ball + " Lab2/Hole" + area);
         }
         Assert.Equal(Expected(v[0]), Result());
     }, play);
