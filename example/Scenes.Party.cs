@@ -1,5 +1,6 @@
-// The party parts of GameFinal (J08-J13): the setup panel's add tile and player slots, the profile editor's
-// tabs and render target, and the lists of the party panels (standings, podium).
+// The party parts of GameFinal, for setting up and playing a party and for player profiles: the setup panel's
+// add tile and player slots, the profile editor's tabs and render target, and the lists of the party panels
+// (standings, podium).
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;

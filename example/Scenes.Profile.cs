@@ -1,5 +1,6 @@
-// The profile screen's parts (J24-J28, J39): the avatar picker with one avatar per achievement stage, the
-// tutorial's avatar, a happiness-paying achievement, and the popup that shares a claimed achievement.
+// The profile screen's parts, for statistics, avatars, achievements, leaderboards and badges: the avatar
+// picker with one avatar per achievement stage, the tutorial's avatar, a happiness-paying achievement, and
+// the popup that shares a claimed achievement.
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -1,5 +1,6 @@
-// The settings screen's parts (J29-J36): its buttons and translated labels, the hidden developer buttons,
-// the language popup's entries, the share popups' buttons, and the Friends tab's invite entry and grid.
+// The settings screen's parts, for Facebook, sharing, game services and language: its buttons and translated
+// labels, the hidden developer buttons, the language popup's entries, the share popups' buttons, and the
+// Friends tab's invite entry and grid.
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-// The scene's parts for gifts, the shop and the store (J14-J18): the gift button and its card, the shop's
+// The scene's parts for gifts, the shop and the store: the gift button and its card, the shop's
 // items, the buy-gems popup's items and the costume share picture.
 using System.Collections.Generic;
 using Spine.Unity;

@@ -1,4 +1,4 @@
-// The scene's parts for the beach stage, its characters, the plane and the album (J19-J23): the stage items,
+// The scene's parts for the beach stage, its characters, the plane and the album: the stage items,
 // the beach camera and its drag surface, the character panel's tabs, the plane and the album's tabs.
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,6 +1,6 @@
-// The scene's parts for the menu pages, the first-run tutorial, the testing menu and the log viewer (J02,
-// J03, J37, J38): the bottom bar's colours, the tutorial overlay and its beach pan, the hidden debug switch,
-// the testing menu's buttons and the Reporter object.
+// The scene's parts for the menu pages, the first-run tutorial, the testing menu and the log viewer: the
+// bottom bar's colours, the tutorial overlay and its beach pan, the hidden debug switch, the testing menu's
+// buttons and the Reporter object.
 using System.Collections.Generic;
 using UnityEngine;
 

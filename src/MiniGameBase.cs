@@ -63,15 +63,15 @@ public class MiniGameBase : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// The round starts once the curtain has left and the info message has been read (0.5 s, or
-	/// 1.5 s with a gesture). The first tutorial starts its minigames itself.
+	/// The round starts once the curtain has left and the info message has been read (0.5 s). The
+	/// first tutorial starts its minigames itself.
 	/// </summary>
 	private IEnumerator WaitToStart(){
 		yield return null;
 		while (TransitionManager.Instance.panelShowTransition.backCollider.activeSelf)
 			yield return null;
 		if (panelBase.showInfoInit)
-			yield return new WaitForSeconds (panelBase.typeGesture == Structs.TypeGesture.None ? 0.5f : 1.5f);
+			yield return new WaitForSeconds (0.5f);
 		if (!isDecided && !GameManager.Instance.tutorialDirector.isRunningFirst)
 			GameManager.Instance.gameRuning = true;
 	}

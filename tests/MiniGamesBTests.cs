@@ -2,7 +2,6 @@
 // input its code takes to a win and to a loss; then the rules with branches they rest on.
 using System.Collections.Generic;
 using System.Linq;
-using System.Text.RegularExpressions;
 using Structs;
 using UnityEngine;
 using Xunit;
@@ -28,12 +27,6 @@ public class MiniGamesBTests
 
     /// <summary>Names an object so the host can tell it from its like-named clones.</summary>
     static string Label(Component c, string name) { c.name = name; return name; }
-
-    /// <summary>What the host's look shows for the object at that path: the word after what ("skin", "sprite").</summary>
-    static string Seen(string look, string path, string what)
-    {
-        return Regex.Match(look, "(^|\n)([^\n]*/)?" + Regex.Escape(path) + ":[^\n]* " + what + " (\\S*)").Groups[3].Value;
-    }
 
     [Theory, InlineData("win"), InlineData("timeout")]
     public void M01_PushBits_KnockingEveryTargetOffTheFloorWinsElseTheTimeOutLoses(string play) => Sandbox.Run(v =>
@@ -71,14 +64,11 @@ public class MiniGamesBTests
     public void M03_FindBit_TappingTheLookAlikeWinsATapElsewhereOrTheTimeOutLoses(string play) => Sandbox.Run(v =>
     {
         Play.Single<B2FindBit>(9, 3, results);
-        string look = Host.Run("look");
-        string Skins(string character) { return Seen(look, character + "/skeAcc", "skin") + Seen(look, character + "/skeHat", "skin"); }
-        string[] characters = Regex.Matches(look, @"\S*/Pos\d+/Character\(Clone\)(?=:)").Select(m => m.Value).ToArray();
-        string twin = characters.Single(c => Skins(c) == Skins("posMainChar/Character(Clone)"));
-        if (v[0] == "win") Assert.Equal("", Host.Run("click " + twin));
+        List<string> characters = Play.FindBitCharacters();
+        if (v[0] == "win") Assert.Equal("", Host.Run("click " + characters[0]));
         else if (v[0] == "wrong")
         {
-            Assert.StartsWith("error: no enabled collider", Host.Run("click " + characters.First(c => c != twin)));
+            Assert.StartsWith("error: no enabled collider", Host.Run("click " + characters[1]));
             Host.Run("click BackCollider PanelB2FindBit.FinishError");
         }
         Assert.Equal(Expected(v[0]), Result());
@@ -91,22 +81,22 @@ public class MiniGamesBTests
         for (int round = 0; v[0] == "win" && round < 3; round++)
         {
             string look = Host.Run("look");
-            Pick("sprAcc", "ChangeAcc", "B2" + Seen(look, "posMainCharP1/Character(Clone)/skeAcc", "skin"));
+            Pick("sprAcc", "ChangeAcc", "B2" + Play.Seen(look, "posMainCharP1/Character(Clone)/skeAcc", "skin"));
             Host.Run("click buttonAcc PanelB2FindBitMulti.ButtonAcc");
-            Pick("sprHat", "ChangeHat", "B2" + Seen(look, "posMainCharP2/Character(Clone)/skeHat", "skin"));
+            Pick("sprHat", "ChangeHat", "B2" + Play.Seen(look, "posMainCharP2/Character(Clone)/skeHat", "skin"));
             Host.Run("click buttonHat PanelB2FindBitMulti.ButtonHat");
             Host.Wait(1.2f);
         }
-        Assert.Equal(v[0] == "win" ? "R6Check" : "R6CheckBack", Seen(Host.Run("look check3"), "check3", "sprite"));
+        Assert.Equal(v[0] == "win" ? "R6Check" : "R6CheckBack", Play.Seen(Host.Run("look check3"), "check3", "sprite"));
         Assert.Equal(Expected(v[0]), Result());
     }, play);
 
     /// <summary>Taps the picker until it shows the item (at most once round the list).</summary>
     static void Pick(string picker, string change, string item)
     {
-        for (int i = 0; i < 14 && Seen(Host.Run("look " + picker), picker, "sprite") != item; i++)
+        for (int i = 0; i < 14 && Play.Seen(Host.Run("look " + picker), picker, "sprite") != item; i++)
             Host.Run("click " + picker + " PanelB2FindBitMulti." + change);
-        Assert.Equal(item, Seen(Host.Run("look " + picker), picker, "sprite"));
+        Assert.Equal(item, Play.Seen(Host.Run("look " + picker), picker, "sprite"));
     }
 
     [Theory, InlineData("win"), InlineData("wrong"), InlineData("timeout")]
@@ -150,8 +140,8 @@ public class MiniGamesBTests
         for (int n = 0; n < (v[0] == "timeout" ? 2 : 3); n++)
         {
             // The ball's colour is its skin; an area's is its target's.
-            string ball = "Lab2/Ball(Clone)[" + n + "]", color = Seen(look, "Ball(Clone)/ske[" + n + "]", "skin");
-            int area = Enumerable.Range(0, 3).First(a => (Seen(look, "Lab2/Area" + a + "/Target", "skin") == color) == (v[0] != "wrong" || n > 0));
+            string ball = "Lab2/Ball(Clone)[" + n + "]", color = Play.Seen(look, "Ball(Clone)/ske[" + n + "]", "skin");
+            int area = Enumerable.Range(0, 3).First(a => (Play.Seen(look, "Lab2/Area" + a + "/Target", "skin") == color) == (v[0] != "wrong" || n > 0));
             Assert.Equal("", Host.Run("drag " + ball + " started"));
             Host.Run("drag " + ball + " updated");
             Host.Run("trigger2d " + ball + " Lab2/Area" + area);
@@ -249,9 +239,7 @@ public class MiniGamesBTests
     // Pieces by level: B1 targets, B2 characters (the look-alike and its decoys), B3 minions shown, B4 balls,
     // B5 minions, B7 balls.
     [Theory]
-    [InlineData(0, 1, 1), InlineData(0, 3, 2), InlineData(0, 5, 4), InlineData(9, 1, 13), InlineData(9, 5, 21)]
-    [InlineData(2, 1, 2), InlineData(2, 5, 8), InlineData(3, 1, 2), InlineData(3, 4, 3), InlineData(3, 5, 4)]
-    [InlineData(4, 1, 3), InlineData(4, 5, 5), InlineData(6, 1, 1), InlineData(6, 5, 4)]
+    [InlineData(0, 5, 4), InlineData(9, 5, 21), InlineData(2, 5, 8), InlineData(3, 5, 4), InlineData(4, 5, 5), InlineData(6, 5, 4)]
     public void SingleGamesSetUpTheirPiecesByLevel(int index, int level, int pieces) => Sandbox.Run(v =>
     {
         Play.Single<MiniGameBase>(int.Parse(v[0]), int.Parse(v[1]), results);

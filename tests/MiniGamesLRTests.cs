@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Structs;
 using UnityEngine;
 using Xunit;
@@ -31,7 +32,7 @@ public class MiniGamesLRTests
         {
             Vector3 d = c.transform.position - body.transform.position;
             float was;
-            if (Sides.TryGetValue(c, out was) && was > 0 != d.y > 0 && Mathf.Abs(d.x) < c.size.x / 2) hits.Add(c);
+            if (Sides.TryGetValue(c, out was) && was > 0 != d.y > 0 && Math.Abs(d.x) < c.size.x / 2) hits.Add(c);
             Sides[c] = d.y;
         }
         return hits;
@@ -245,7 +246,7 @@ public class MiniGamesLRTests
             Host.Drag(left[0].name, ContinuousGesturePhase.Started);
             Host.Drag("linesParent", ContinuousGesturePhase.Ended);
             FrameLoop.Step();
-            Assert.Equal(0, panel.linesParent.childCount);
+            Assert.Equal(new[] { "linesParent" }, Host.Run("look linesParent").Split('\n').Select(l => l.Split(':')[0]));
         }
         foreach (R5Wire wire in v[0] == "cross" ? left.Take(1) : left)
         {
@@ -317,11 +318,12 @@ public class MiniGamesLRTests
         R7UnlockPhone game = Play.Single<R7UnlockPhone>(13, int.Parse(v[1]), Reports);
         // Levels 1 and 2 use nine of the twelve dots.
         Assert.Equal(int.Parse(v[1]) <= 2 ? 9 : 12, game.listDots.Count(d => d.gameObject.activeSelf));
-        // The preview: one blue line per step of the pattern, dot to dot.
-        LineRenderer[] preview = game.linesPatternParent.GetComponentsInChildren<LineRenderer>();
+        // The preview as the screen shows it: one line per step of the pattern, dot to dot ("line (x, y, z) (x, y, z)").
+        MatchCollection preview = Regex.Matches(Host.Run("look linesPatternParent"), @"line \((.*?), [^,]*\) \((.*?), [^,]*\)");
         Assert.NotEmpty(preview);
-        var points = new[] { preview[0].GetPosition(0) }.Concat(preview.Select(l => l.GetPosition(1)));
-        List<R7Dot> pattern = points.Select(p => game.listDots.First(d => d.transform.position.x == p.x && d.transform.position.y == p.y)).ToList();
+        var points = new[] { preview[0].Groups[1].Value }.Concat(preview.Select(l => l.Groups[2].Value));
+        string dots = Host.Run("look");
+        List<R7Dot> pattern = points.Select(p => game.listDots.First(d => dots.Contains("/" + d.name + ": pos (" + p + ","))).ToList();
         if (v[0] == "backward") pattern.Reverse();
         if (v[0] == "wrong") pattern[pattern.Count - 1] = game.listDots.First(d => !pattern.Contains(d));
         if (v[0] == "wait") Host.Wait(10);

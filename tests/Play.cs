@@ -3,6 +3,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
 using Structs;
 using UnityEngine;
 using Xunit;
@@ -31,6 +33,21 @@ public static class Play
     {
         for (int frame = 0; frame < seconds * 30 && !done(); frame++) FrameLoop.Step();
         Assert.True(done());
+    }
+
+    /// <summary>What the host's look shows for the object at that path: the word after what ("skin", "sprite").</summary>
+    public static string Seen(string look, string path, string what)
+    {
+        return Regex.Match(look, "(^|\n)([^\n]*/)?" + Regex.Escape(path) + ":[^\n]* " + what + " (\\S*)").Groups[3].Value;
+    }
+
+    /// <summary>B2's characters by their paths, as the host's look shows them: the model's look-alike first.</summary>
+    public static List<string> FindBitCharacters()
+    {
+        string look = Host.Run("look");
+        Func<string, string> skins = c => Seen(look, c + "/skeAcc", "skin") + Seen(look, c + "/skeHat", "skin");
+        return Regex.Matches(look, @"\S*/Pos\d+/Character\(Clone\)(?=:)").Select(m => m.Value)
+            .OrderBy(c => skins(c) != skins("posMainChar/Character(Clone)")).ToList();
     }
 
     /// <summary>What the console shows while action runs.</summary>

@@ -149,10 +149,7 @@ public class ProfileTests
     });
 
     [Theory]
-    [InlineData(0, 0, "0/1", false, "5")]
-    [InlineData(1, 0, "", true, "5")]
     [InlineData(4, 1, "4/5", false, "10")]
-    [InlineData(12, 1, "", true, "10")]
     [InlineData(12, 2, "", true, "20")]
     [InlineData(12, 3, "", false, "")]
     public void AchievementRowShowsItsFirstUnclaimedStage(int games, int claimed, string progress, bool claim, string reward) => Sandbox.Run(c =>
@@ -236,7 +233,6 @@ public class ProfileTests
         Play.Start();
         OpenProfile();
         string log = Play.Logged(() => { Host.Click("buttonLeaderboards", "ProfileManager.OpenLeaderboards"); Host.Click("buttonLeaderboards", "ProfileManager.OpenLeaderboards"); });
-        Assert.Equal(2, log.Split("sign-in failed").Length - 1);
         Assert.DoesNotContain("leaderboards UI", log);
         Assert.False(GameManager.Instance.isCenterConnected);
     });

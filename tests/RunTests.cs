@@ -97,19 +97,25 @@ public class RunTests
         Play.FinishTutorials();
         PlayerPrefs.SetInt("PLAYER_GEMS", 7);
         Host.Boot();
-        // This seed shuffles B2FindBit to the front of the unlocked minigames.
-        Random.InitState(2);
         Play.StartRun("Easy");
         GameDirector game = GameManager.Instance.gameDirector;
+        // Each run deals the unlocked minigames in a new shuffled order: home from the pause and a new run, until
+        // B2 is on the screen.
+        int runs = 1;
+        for (; runs < 50 && !Host.Run("look").StartsWith("B2Single(Clone)"); runs++)
+        {
+            Host.Click("buttonPause", "PanelInfoGameBase.OnPause");
+            Host.Click("panelPause", "PanelPause.OnHome");
+            Host.Wait(2);
+            Play.StartRun("Easy");
+        }
         Assert.Equal(1, game.currentMiniGame.difficultyLevel);
-        Transform look = System.Array.Find(Object.FindObjectsOfType<B2Character>(), c => c.isCorrect).transform;
-        Host.Click(look.parent.name + "/" + look.name);
+        Host.Click(Play.FindBitCharacters()[0]);
         Host.Wait(4);
         Assert.Equal(GameDirector.TypeFinishGame.Success, game.typeFinishGame);
         Assert.Equal(1, PlayerPrefs.GetInt("PLAYER_MAXLEVEL_EASY", 0));
-        Play.Until(() => game.currentMiniGame != null, 60);
-        Host.Wait(14);
-        Assert.Equal(GameDirector.TypeFinishGame.Lose, game.typeFinishGame);
+        Play.Until(() => game.typeFinishGame == GameDirector.TypeFinishGame.Lose, 30);
+        Host.Wait(3.5f);
         Assert.Equal(new[] { "FallLook", "FallLook", "Fall" }, Hearts(game));
         PanelGameOver over = game.panelGameScene.panelGameOver;
         Play.Until(() => over.gameObject.activeInHierarchy, 60);
@@ -129,7 +135,7 @@ public class RunTests
         Host.Wait(2);
         Assert.True(GameManager.Instance.menuDirector.panelMainMenu.gameObject.activeSelf);
         Assert.Equal(1, PlayerPrefs.GetInt("PLAYER_LASTLEVEL_EASY", 0));
-        Assert.Equal(1, PlayerPrefs.GetInt("PLAYER_GAMES_PLAYED", 0));
+        Assert.Equal(runs, PlayerPrefs.GetInt("PLAYER_GAMES_PLAYED", 0));
     });
 
     [Fact]

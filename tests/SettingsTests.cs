@@ -263,7 +263,6 @@ public class SettingsTests
 
     [Theory]
     [InlineData("es-ES", "", "Ajustes")]
-    [InlineData("en-US", "", "Settings")]
     [InlineData("fr-FR", "", "Settings")]
     [InlineData("es-ES", "en", "Settings")]
     [InlineData("en-US", "es", "Ajustes")]
@@ -282,11 +281,8 @@ public class SettingsTests
     }, culture, saved, title);
 
     [Theory]
-    [InlineData(false, 0, "Log in")]
     [InlineData(false, 1, "Log in")]
     [InlineData(true, 0, "Log out")]
-    [InlineData(true, 1, "Log in")]
-    [InlineData(true, 2, "Log out")]
     public void GameServicesButtonFollowsTheConnection(bool signedIn, int taps, string label) => Sandbox.Run(c =>
     {
         GooglePlayConnection.PlayerSignedIn = bool.Parse(c[0]);

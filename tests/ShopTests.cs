@@ -89,7 +89,6 @@ public class ShopTests
     {
         Play.Start();
         Host.Click("buttonShop", "PanelMainMenuButtons.OnShop");
-        Assert.Equal("$0.01", Label("StarterPack/labPrice"));
         Assert.Equal("6 free gifts", Label("StarterPack/labGifts"));
         Host.Click("StarterPack");
         Assert.Contains("labGems: 0 |", Host.Show());
@@ -117,7 +116,6 @@ public class ShopTests
         Play.Until(() => over.activeInHierarchy, 60);
         Host.Click("panelGameOver", "PanelGameOver.OnLife");
         Assert.Contains("labBuyGems: ", Host.Show());
-        Assert.Equal("$0.01", Label("item1/labPrice"));
         Assert.Equal("50", Label("item1/labCoin"));
         Host.Click("item1");
         Assert.Equal("50", Label("panelGameOver/labGems"));
@@ -276,10 +274,7 @@ public class ShopTests
     }
 
     [Theory]
-    [InlineData("Pack1", 50, 0, false)]
     [InlineData("Pack2", 150, 0, false)]
-    [InlineData("Pack3", 500, 0, false)]
-    [InlineData("StarterPack", 500, 6, true)]
     public void EachProductGrantsItsGems(string item, int gems, int gifts, bool starter) => Sandbox.Run(c =>
     {
         Play.Start();

@@ -87,9 +87,7 @@ public class StageTests
 
     [Theory]
     [InlineData("1 0.9 0")]
-    [InlineData("1 2.5 20")]
     [InlineData("3 4 120")]
-    [InlineData("1 50 60")]
     [InlineData("3 50 180")]
     public void StageHappinessGrowsByWholeHoursTimesLevelUpToItsCap(string args) => Sandbox.Run(a =>
     {

@@ -1,4 +1,4 @@
-// Stand-in for the Facebook SDK for Unity (Facebook.Unity): sign-in and Graph calls answered from the account in FB.Account, which a test or the host sets; none by default.
+// Stand-in for the Facebook SDK for Unity (Facebook.Unity): sign-in and Graph calls answered from the account in FB.Account, which a test sets; none by default.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -62,7 +62,7 @@ namespace Facebook.Unity
 
     public static class FB
     {
-        /// <summary>The account signed in on this device; null (none) unless a test or the host sets one.</summary>
+        /// <summary>The account signed in on this device; null (none) unless a test sets one.</summary>
         public static FacebookAccount Account;
 
         public static bool IsInitialized { get; private set; }

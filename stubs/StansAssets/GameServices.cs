@@ -15,7 +15,7 @@ public class GooglePlayResult
 
 public class GooglePlayConnection : Singleton<GooglePlayConnection>
 {
-    /// <summary>Set by a test or the host when a player is signed in on the device; Connect fails otherwise.</summary>
+    /// <summary>Set by a test when a player is signed in on the device; Connect fails otherwise.</summary>
     public static bool PlayerSignedIn;
 
     public static event Action<GPConnectionState> ActionConnectionStateChanged = delegate { };

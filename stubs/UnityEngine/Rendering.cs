@@ -37,7 +37,6 @@ namespace UnityEngine
         }
 
         public void SetPosition(int index, Vector3 position) { positions[index] = position; }
-        public Vector3 GetPosition(int index) { return positions[index]; }
         public void SetPositions(Vector3[] points) { positions = (Vector3[])points.Clone(); }
         public void SetVertexCount(int count) { positionCount = count; }
         public void SetColors(Color start, Color end) { startColor = start; endColor = end; }

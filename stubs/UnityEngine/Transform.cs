@@ -45,7 +45,6 @@ namespace UnityEngine
         static float Div(float a, float b) { return Math.Abs(b) < 1e-6f ? a : a / b; }
 
         public Transform root { get { return mParent == null ? this : mParent.root; } }
-        public int childCount { get { return children.Count; } }
 
         public Transform Find(string childName)
         {
@@ -92,7 +91,6 @@ namespace UnityEngine
             return new Vector3(Div(v.x, localScale.x), Div(v.y, localScale.y), Div(v.z, localScale.z));
         }
 
-        public Vector3 TransformDirection(Vector3 d) { return Rotate(WorldRotation(), d); }
         public Vector3 InverseTransformDirection(Vector3 d) { return Rotate(Transpose(WorldRotation()), d); }
 
         static float Wrap(float a)
