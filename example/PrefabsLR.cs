@@ -82,9 +82,11 @@ public static partial class MiniGames
     {
         R3HowMany game = Game<R3HowMany, PanelR3HowMany>("R3", ModeGame.Single);
         var panel = (PanelR3HowMany)game.panelPrefab;
-        // The red button and the blue one.
+        // The red button and the blue one, each drawn in its colour's picture.
         panel.buttonType1.buttonType = R3HowMany.R3ButtonType.TypeRed;
         panel.buttonType2.buttonType = R3HowMany.R3ButtonType.TypeBlue;
+        foreach (R3Button button in new[] { panel.buttonType1, panel.buttonType2 })
+            button.gameObject.AddComponent<UISprite>().spriteName = button.buttonType.ToString();
         return game;
     }
 

@@ -189,14 +189,16 @@ public class MiniGamesLRTests
     [InlineData("wrong")]
     public void M17_R3HowManyWinsOnTheRightColour(string play) => Sandbox.Run(v =>
     {
-        R3HowMany game = Play.Single<R3HowMany>(11, 5, Reports);
-        int red = Count(game.scene, "Red"), blue = Count(game.scene, "Blue");
+        Play.Single<R3HowMany>(11, 5, Reports);
+        string look = Host.Run("look");
+        int red = Regex.Matches(look, " skin Red ").Count, blue = Regex.Matches(look, " skin Blue ").Count;
         Assert.Equal(new[] { 8, 9 }, new[] { red, blue }.OrderBy(n => n));
-        PanelR3HowMany panel = (PanelR3HowMany)game.panelBase;
-        bool more = panel.buttonType1.labType.text == "More";
-        Assert.Equal(more ? "More" : "Less", panel.buttonType2.labType.text);
-        bool redRight = (red > blue) == more;
-        string button = redRight == (v[0] == "right") ? "buttonType1" : "buttonType2";
+        string question = Play.Seen(look, "buttonType1/labType", "text");
+        Assert.Equal(question, Play.Seen(look, "buttonType2/labType", "text"));
+        bool redRight = (red > blue) == (question == "\"More\"");
+        string colour = redRight == (v[0] == "right") ? "TypeRed" : "TypeBlue";
+        string button = Play.Seen(look, "buttonType1", "sprite") == colour ? "buttonType1" : "buttonType2";
+        Assert.Equal(colour, Play.Seen(look, button, "sprite"));
         Host.Click(button, "PanelR3HowMany.OnButtonType", button);
         // A second tap once decided changes nothing.
         Host.Click("buttonType1", "PanelR3HowMany.OnButtonType", "buttonType1");
