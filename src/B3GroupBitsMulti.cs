@@ -44,12 +44,12 @@ public class B3GroupBitsMulti : MiniGameBase
     }
 
     /// <summary>
-    /// Player 1 wins only when amountP1 is zero; any other count, amountP2 included, gives the win
-    /// to player 2.
+    /// Player 1 wins only when amountP1 is down to zero; any other count, amountP2 included, gives
+    /// the win to player 2.
     /// </summary>
     public void FinishGame(int amountP1, int amountP2)
     {
-        if (amountP1 == 0)
+        if (amountP1 <= 0)
         {
             StartCoroutine(WaitToShowWin(0f, 2f, Structs.ResultGame.WinPlayer1));
         }

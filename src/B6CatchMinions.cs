@@ -131,7 +131,7 @@ public class B6CatchMinions : MiniGameBase {
 	}
 
 	protected override void Lose() {
-		StartCoroutine(WaitToShowWin(0, 1, Structs.ResultGame.Success));
+		StartCoroutine(WaitToShowLose(0, 1, Structs.ResultGame.Lose));
 	}
 
 	public void FinishGame(bool res) {

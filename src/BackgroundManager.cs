@@ -8,8 +8,12 @@ public class BackgroundManager : MonoBehaviour
     {
         background = GetComponent<UIWidget>();
 
-        // The handler is added in Awake and never removed here.
         EventsManager.OnChangeBackgroundColor += new EventsManager.ActionEventColor(ChangeBackgroundColor);
+    }
+
+    void OnDestroy()
+    {
+        EventsManager.OnChangeBackgroundColor -= new EventsManager.ActionEventColor(ChangeBackgroundColor);
     }
 
     void  ChangeBackgroundColor(Color color)

@@ -116,6 +116,7 @@ public class BarProgressLevel : MonoBehaviour
             labAmountHappiness1.text = total.ToString();
 
             index = 10 - (numLevel % 5) + 2;
+            amountHappyness2.SetActive(true);
             amountHappyness2.transform.localPosition = new Vector3(listLevels[index].transform.localPosition.x, -163, 0);
             number++;
             total += BalanceManager.AmountHappiness(number);

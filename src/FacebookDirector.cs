@@ -231,9 +231,9 @@ public class FacebookDirector : MonoBehaviour {
     // Custom methods
     public void Login()
     {
+        isWantConnection = true;
+        PlayerPrefsX.SetBool ("FACEBOOK_WANT_CONNECTION", true);
         if (isInitialized) {
-            isWantConnection = true;
-            PlayerPrefsX.SetBool ("FACEBOOK_WANT_CONNECTION", true);
             CallFBLogin();
         }else Init();
         

@@ -16,6 +16,10 @@ public class FriendsManager : MonoBehaviour {
 		EventsManager.OnChangeFriend += ChangeFriend;
 	}
 
+	private void OnDestroy(){
+		EventsManager.OnChangeFriend -= ChangeFriend;
+	}
+
 	IEnumerator CreateFriends(){
 		// Everything except the invite entry is rebuilt.
 		foreach (Transform trans in scroll.transform) {
@@ -25,6 +29,7 @@ public class FriendsManager : MonoBehaviour {
 
 		// Destroy takes effect only at frame end, so the wait keeps old rows out of the new grid.
 		yield return new WaitForSeconds (0.001f);
+		listFriendItems = new List<FriendItem> ();
 		if (GameManager.Instance.facebookDirector.friends != null) {
 			Debug.Log (GameManager.Instance.facebookDirector.friends.Count);
 			int counter = 1;
@@ -33,6 +38,7 @@ public class FriendsManager : MonoBehaviour {
 				Debug.Log (key);
 				FriendItem tempFriend = Instantiate (friendItemPrefab, scroll.transform, false);
 				tempFriend.Setup (key, counter);
+				listFriendItems.Add (tempFriend);
 				counter++;
 			}
 		}

@@ -162,7 +162,7 @@ public class ItemStage : MonoBehaviour {
 			initTime = System.DateTime.Now;
 			PlayerPrefs.SetString("ITEM_STAGE_" + iDScene + "_" + iDItem + "_INITTIME", initTime.Ticks.ToString());
 
-			SetAnimationPercent(false);
+			SetAnimationPercent(true);
 
 
 

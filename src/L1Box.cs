@@ -22,12 +22,12 @@ public class L1Box : MonoBehaviour
     private int layerSke;
 
     /// <summary>
-    /// Called by iTween each frame with 0..1; while paused or stopped the box holds still, but the
-    /// tween keeps running, so it jumps ahead on resume.
+    /// Called by iTween each frame with 0..1; once the round stops the box holds still. A pause
+    /// stops time, and the tween with it.
     /// </summary>
     void UpdateMove(float val)
     {
-        if (GameManager.Instance.gameRuning && !GameManager.Instance.isPaused)
+        if (GameManager.Instance.gameRuning)
         {
             transform.localPosition = Vector3.LerpUnclamped(posInit.localPosition, posEnd.localPosition, val);
             transform.localScale = Vector3.LerpUnclamped(posInit.localScale, posEnd.localScale, val);

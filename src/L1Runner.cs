@@ -79,9 +79,9 @@ public class L1Runner : MiniGameBase
         // closer ones.
         var layerBox = 50;
         listCurrentBoxes = new List<L1Box>();
-        // A pause or the end of the round stops the spawning for good; it does not restart when
-        // play resumes.
-        while (listBoxes.Count > 0 && GameManager.Instance.gameRuning && !GameManager.Instance.isPaused)
+        // The end of the round stops the spawning for good; a pause only holds the wait, as time
+        // stands still.
+        while (listBoxes.Count > 0 && GameManager.Instance.gameRuning)
         {
             if (listBoxes[0].hasBox)
             {

@@ -38,8 +38,8 @@ public class L2Player : MonoBehaviour {
 	}
 
 	void HandlePlayerLost() {
-		// A win already set cannot be turned into a loss.
-		if (!minigame.playerHasWon) {
+		// A win already set cannot be turned into a loss, and a fall happens once.
+		if (!minigame.playerHasWon && !minigame.playerHasLost) {
 			minigame.playerHasLost = true;
 		}
 	}

@@ -13,10 +13,13 @@ public class LanguageAsset : MonoBehaviour {
 
 
 	private void Start(){
-		// Subscribed in Start but never removed, so the handler outlives a destroyed label.
 		EventsManager.OnChangeLanguage += ChangeLanguage;
 		lab = GetComponent<UILabel>();
 		ChangeLanguage();
+	}
+
+	private void OnDestroy(){
+		EventsManager.OnChangeLanguage -= ChangeLanguage;
 	}
 
 	private void ChangeLanguage(){

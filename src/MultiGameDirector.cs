@@ -248,7 +248,10 @@ public class MultiGameDirector : MonoBehaviour
         switch (GameManager.Instance.modeGame)
         {
             case Structs.ModeGame.Single:
-                CreateGame(this.listMiniGamesSingleOrdered);
+                if (GameManager.Instance.DebugGame)
+                    CreateGame(GameManager.Instance.gameDirector.listMiniGames);
+                else
+                    CreateGame(this.listMiniGamesSingleOrdered);
                 break;
 
             case Structs.ModeGame.Versus:
@@ -450,6 +453,7 @@ public class MultiGameDirector : MonoBehaviour
         LoadFileTurns(longParty);
         this.currentIdTurn = 0;
         this.currentIdMatch = 0;
+        this.numTurnsPlayed = 0;
 
         if (!GameManager.Instance.DebugGame)
         {

@@ -68,8 +68,8 @@ public class PanelB3GroupBitsMulti : PanelMiniGameBase
         {
             // When the loop ends, the minions of a player whose count reached zero play the win
             // animation and all others play the losing one.
-            if (numAmountP1 == 0 && minion.skin == B3GroupBits.Skins.Blue ||
-                numAmountP2 == 0 && minion.skin == B3GroupBits.Skins.Red)
+            if (numAmountP1 <= 0 && minion.skin == B3GroupBits.Skins.Blue ||
+                numAmountP2 <= 0 && minion.skin == B3GroupBits.Skins.Red)
             {
                 minion.DoWin();
             }

@@ -77,6 +77,13 @@ public class PanelMainMenuButtons : MonoBehaviour {
 
 	}
 
+	private void OnDestroy(){
+		EventsManager.OnChangePlayerStats -= ChangeStats;
+		EventsManager.OnActiveProfileAlert -= ActiveProfileAlert;
+		EventsManager.OnActiveStageAlert -= ActiveStageAlert;
+		EventsManager.OnChangeAvatar -= ChangeAvatar;
+	}
+
 	/// <summary>
 	/// Runs in Start, after every Awake, so the collection page is built once the other managers
 	/// are set up.

@@ -71,11 +71,11 @@ public class PanelManageProfile : MonoBehaviour
         // platforms from 130.
         if (Application.platform == RuntimePlatform.Android)
         {
-            texAvatar.ReadPixels(new Rect(114, 70, 329, 327), 0, 0);
+            texAvatar.ReadPixels(new Rect(114, 70, 215, 257), 0, 0);
         }
         else
         {
-            texAvatar.ReadPixels(new Rect(114, 130, 329, 387), 0, 0);
+            texAvatar.ReadPixels(new Rect(114, 130, 215, 257), 0, 0);
         }
         // Apply uploads the read pixels; the PNG is then encoded from the texture's CPU copy.
         texAvatar.Apply();

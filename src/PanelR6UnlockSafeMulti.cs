@@ -92,7 +92,7 @@ public class PanelR6UnlockSafeMulti : PanelMiniGameBase {
 		this.minigame = minigame;
 		this.difficulty = difficulty;
 		this.numSuccess = 0;
-		this.canTap = true;
+		this.canTap = false;
 
 		p1Tap = false;
 		p2Tap = false;

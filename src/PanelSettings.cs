@@ -152,12 +152,9 @@ public class PanelSettings : MonoBehaviour
         GameManager.Instance.menuDirector.panelShowMessage.ShowChangeLanguage();
     }
 
-    /// <summary>
-    /// Subscribes again on every tap, so after several taps the handler runs once for each
-    /// subscription.
-    /// </summary>
     public void OnGameLogin()
     {
+        GooglePlayConnection.ActionConnectionStateChanged -= ActionConnectionResultReceived;
         GooglePlayConnection.ActionConnectionStateChanged += ActionConnectionResultReceived;
         if (GameManager.Instance.isCenterConnected)
         {

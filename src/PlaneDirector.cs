@@ -46,6 +46,11 @@ public class PlaneDirector : MonoBehaviour
         EventsManager.OnGoHome += CheckPlane;
     }
 
+    void OnDestroy()
+    {
+        EventsManager.OnGoHome -= CheckPlane;
+    }
+
     // Update is called once per frame
     void Update()
     {

@@ -38,6 +38,10 @@ public class ProfileManager : MonoBehaviour {
 		EventsManager.OnChangeAvatar += ChangeAvatar;
 	}
 
+	private void OnDestroy(){
+		EventsManager.OnChangeAvatar -= ChangeAvatar;
+	}
+
 	private void ChangeAvatar(){
 		// "NullAvatar" is shown when no avatar has been saved.
 		avatar.spriteName = PlayerPrefs.GetString("AVATAR_SELECTED", "NullAvatar");

@@ -223,12 +223,12 @@ public class R7UnlockPhone : MiniGameBase
                     this.currentLine.SetPosition(1, new Vector3(newPos.x, newPos.y, 10));
                 }
             }
-            else if (GameManager.Instance.gameRuning && (gesture.Selection == null) && (gesture.Phase == ContinuousGesturePhase.Updated))
+            else if (GameManager.Instance.gameRuning && (gesture.Selection == null) && (gesture.Phase == ContinuousGesturePhase.Updated) && (this.currentLine != null))
             {
                 Vector2 newPos = Camera.main.ScreenToWorldPoint(gesture.Position);
                 this.currentLine.SetPosition(1, new Vector3(newPos.x, newPos.y, 10));
             }
-            else if ((gesture.Phase == ContinuousGesturePhase.Ended) && (this.currentLine.gameObject != null))
+            else if ((gesture.Phase == ContinuousGesturePhase.Ended) && (this.currentLine != null))
             {
                 Destroy(this.currentLine.gameObject);
                 this.CheckEndGame();
@@ -240,7 +240,7 @@ public class R7UnlockPhone : MiniGameBase
     /// <summary>
     /// The forward pass compares target[i] with current[i]; the reverse pass compares target[i]
     /// with current read from the end. For a target of 1-5-9, drawing 9-5-1 passes the reverse
-    /// check.
+    /// check; an attempt of another length passes neither.
     /// </summary>
     private void CheckEndGame()
     {
@@ -248,14 +248,14 @@ public class R7UnlockPhone : MiniGameBase
         bool reverseCheck = true;
         for (int i = 0; i < this.listTargetDots.Count; i++)
         {
-            if ((i >= this.listCurrentDots.Count) || (this.listTargetDots[i] != this.listCurrentDots[i]))
+            if ((this.listCurrentDots.Count != this.listTargetDots.Count) || (this.listTargetDots[i] != this.listCurrentDots[i]))
             {
                 forwardCheck = false;
             }
         }
         for (int i = 0; i < this.listTargetDots.Count; i++)
         {
-            if ((i >= this.listCurrentDots.Count) || (this.listTargetDots[i] != this.listCurrentDots[this.listCurrentDots.Count - i - 1]))
+            if ((this.listCurrentDots.Count != this.listTargetDots.Count) || (this.listTargetDots[i] != this.listCurrentDots[this.listCurrentDots.Count - i - 1]))
             {
                 reverseCheck = false;
             }

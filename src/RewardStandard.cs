@@ -40,6 +40,7 @@ public class RewardStandard : MonoBehaviour
         AudioManager.Instance.soundController.PsSlide();
         this.labRewardCoins.alpha = 0f;
         this.labRewardGems.alpha = 0f;
+        this.background.alpha = 1f;
         this.skeReward.initialSkinName = "Gift0";
         this.skeReward.AnimationName = "Start";
         this.skeReward.loop = false;

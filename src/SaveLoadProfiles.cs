@@ -72,12 +72,14 @@ public static class SaveLoadProfiles
         {
             BinaryFormatter bf = new BinaryFormatter();
             bf.Binder = new ProfileBinder();
-            FileStream fs = File.Open(Application.persistentDataPath + "/Profile" + id + ".pf", FileMode.Open);
-            // Insert at id relies on IDs 0 to id-1 already being in the list, which LoadAll
-            // ensures by loading in ascending order.
-            SaveLoadProfiles.listProfiles.Insert(id, (ProfileSerializable)bf.Deserialize(fs));
-            SaveLoadProfiles.listProfiles[id].LoadAvatar();
-            fs.Close();
+            using (FileStream fs = File.Open(Application.persistentDataPath + "/Profile" + id + ".pf", FileMode.Open))
+            {
+                // Insert at id relies on IDs 0 to id-1 already being in the list, which LoadAll
+                // ensures by loading in ascending order.
+                SaveLoadProfiles.listProfiles.Insert(id, (ProfileSerializable)bf.Deserialize(fs));
+                SaveLoadProfiles.listProfiles[id].LoadAvatar();
+                fs.Close();
+            }
         }
         else
         {

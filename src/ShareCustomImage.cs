@@ -26,6 +26,7 @@ public class ShareCustomImage : MonoBehaviour
             " ",
             texture2D.height
         }));
+        Destroy(this.imageShareFinal);
         this.imageShareFinal = new Texture2D(this.imageShareLocal.width, this.imageShareLocal.height, TextureFormat.ARGB32, false);
         this.imageShareFinal.SetPixels(0, 0, this.imageShareLocal.width, this.imageShareLocal.height, this.imageShareLocal.GetPixels());
         for (int i = this.posX; i < this.posX + texture2D.width; i++)

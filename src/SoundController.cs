@@ -499,6 +499,7 @@ public class SoundController : MonoBehaviour {
 				if (play)
 				{
 					// Fading runs as a coroutine, so this call returns at once.
+					StopCoroutine ("FadeOut");
 					StartCoroutine ("FadeOn");
 				}
 				else
@@ -507,6 +508,7 @@ public class SoundController : MonoBehaviour {
 					// nothing.
 					if (seawaves.volume>0.0f)
 					{
+						StopCoroutine ("FadeOn");
 						StartCoroutine ("FadeOut");
 					}
 					else
@@ -588,7 +590,7 @@ public class SoundController : MonoBehaviour {
 
 		public void PsCorrectVoice(bool play)
 		{
-			if (correct!=null)
+			if (correct!=null && fail!=null)
 			{
 				if (play)
 				{
@@ -647,7 +649,7 @@ public class SoundController : MonoBehaviour {
 
 		public void PsWinVoice(bool win)
 		{
-			if (winvoice!=null)
+			if (winvoice!=null && failvoice!=null)
 			{
 				if (win)
 				{
@@ -661,7 +663,7 @@ public class SoundController : MonoBehaviour {
 			}
 			else
 			{
-				Debug.Log("winvoice is null");
+				Debug.Log("winvoice//failvoice is null");
 			}
 
 		}

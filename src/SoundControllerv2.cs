@@ -277,7 +277,7 @@ public class SoundControllerv2 : MonoBehaviour {
 
 	public void PsCorrectVoice(bool play)
 	{
-		if (correct != null)
+		if (correct != null && fail != null)
 		{
 			if (play)
 			{

@@ -22,7 +22,7 @@ public class TouchFollow : MonoBehaviour
         this.offset = transform.position - this.targetPosition;
     }
 
-    void FixedUpdate()
+    void Update()
     {
         float timer = Time.deltaTime;
         if (this.ignoreGameTime)
@@ -32,8 +32,8 @@ public class TouchFollow : MonoBehaviour
             this.lastRealTime = Time.realtimeSinceStartup;
         }
         Vector3 targetCampos = this.targetPosition + this.offset;
-        // The lerp factor is smoothing x step. For 5 x 0.02 = 0.1, each step covers 10% of the
-        // remaining distance; Lerp clamps factors above 1.
+        // The lerp factor is smoothing x frame time. For 5 x 0.02 = 0.1, each frame covers 10% of
+        // the remaining distance; Lerp clamps factors above 1.
         this.target.transform.position = Vector3.Lerp(this.target.transform.position, targetCampos, smoothing * timer);
     }
     #endregion

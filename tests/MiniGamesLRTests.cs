@@ -45,19 +45,31 @@ public class MiniGamesLRTests
     }
 
     // M13 L1 Runner: swipes move the runner between three lanes; a box in its lane ends the run, and the run is
-    // won once the last of the level's twenty rows has passed.
+    // won once the last of the level's twenty rows has passed, a pause on the way included.
     [Theory]
     [InlineData("dodge")]
+    [InlineData("pause")]
     [InlineData("stay")]
     public void M13_L1RunnerWinsPastTheLastRowAndLosesOnABox(string play) => Sandbox.Run(v =>
     {
         L1Runner game = Play.Single<L1Runner>(8, 2, Reports);
         GameObject player = game.player.gameObject;
-        int hits = 0;
-        float seconds = 0;
+        int hits = 0, boxes = 0;
+        float seconds = 0, pauseAt = 0;
         while (GameManager.Instance.gameRuning && seconds < 16)
         {
-            if (v[0] == "dodge" && !game.player.isSliding)
+            // Paused a moment before the next row is due, then resumed: the rows keep coming.
+            int shown = Object.FindObjectsOfType<L1Box>().Length;
+            if (v[0] == "pause" && seconds > 3 && pauseAt == 0 && shown > boxes) pauseAt = seconds + 0.55f;
+            boxes = shown;
+            if (v[0] == "pause" && pauseAt > 0 && seconds >= pauseAt)
+            {
+                Host.Click("buttonPause", "PanelInfoGameBase.OnPause");
+                Host.Wait(1);
+                Host.Click("panelPause", "PanelPause.OnPlay");
+                pauseAt = float.MaxValue;
+            }
+            if (v[0] != "stay" && !game.player.isSliding)
             {
                 // The lanes a box will cross within half a second; the runner slides to the nearest free one.
                 var busy = Object.FindObjectsOfType<L1Box>().Where(b => b.transform.localPosition.y > 0 && b.transform.localPosition.y < 5)
@@ -73,7 +85,7 @@ public class MiniGamesLRTests
             }
             seconds += 1 / 30f;
         }
-        if (v[0] == "dodge")
+        if (v[0] != "stay")
         {
             Assert.Equal(0, hits);
             Assert.InRange(seconds, 13.5f, 14.5f);
@@ -309,11 +321,13 @@ public class MiniGamesLRTests
     }, play);
 
     // M22 R7 UnlockPhone: the pattern is shown for a moment, then one stroke over the dots is judged where it ends:
-    // the pattern forwards or backwards opens the phone, any other loses, and so does time running out.
+    // the pattern forwards or backwards opens the phone, any other loses (one carried on past its end too), and so
+    // does time running out.
     [Theory]
     [InlineData("forward", 1)]
     [InlineData("backward", 3)]
     [InlineData("wrong", 5)]
+    [InlineData("longer", 4)]
     [InlineData("wait", 2)]
     public void M22_R7UnlockPhoneWinsOnThePatternEitherWay(string play, int level) => Sandbox.Run(v =>
     {
@@ -328,6 +342,12 @@ public class MiniGamesLRTests
         List<R7Dot> pattern = points.Select(p => game.listDots.First(d => dots.Contains("/" + d.name + ": pos (" + p + ","))).ToList();
         if (v[0] == "backward") pattern.Reverse();
         if (v[0] == "wrong") pattern[pattern.Count - 1] = game.listDots.First(d => !pattern.Contains(d));
+        if (v[0] == "longer")
+        {
+            // A touch lifted off the dots first draws nothing and judges nothing.
+            Assert.DoesNotContain("Exception", Play.Logged(() => Host.Drag("R7Single(Clone)", ContinuousGesturePhase.Ended)));
+            pattern.Add(game.listDots.First(d => d.gameObject.activeSelf && !pattern.Contains(d)));
+        }
         if (v[0] == "wait") Host.Wait(10);
         else
         {

@@ -325,6 +325,27 @@ public class PartyTests
         Assert.Equal("1", Label("Podium1/labPosition"));
     }
 
+    /// <summary>A long party left after its first turn, then a short one: the short one's levels rise turn by turn
+    /// as ever (the scores of the first row above).</summary>
+    [Fact]
+    public void APartyLeftMidwayLeavesTheNextOnesLevelsRising() => Sandbox.Run(() =>
+    {
+        Play.Start();
+        Setup("ButtonZGuest1", "ButtonZGuest2");
+        for (int i = 0; i < 3; i++) Host.Click("buttonLongParty", "PanelMultiplayer.ChangeLongTime");
+        Play.Party();
+        EventsManager.CastFinishGame(ResultGame.WinPlayer1);
+        Play.Until(() => Host.Find("panelMultiInfoRound/buttonContinue") != null && Host.Find("panelMultiInfoRound/buttonContinue").GetComponent<UIButton>().isEnabled);
+        Host.Click("panelMultiInfoRound", "PanelMultiInfoRound.OnHome");
+        Host.Click("panelShowMessage", "PanelShowMessage.OnExitMultiplayer");
+        Host.Wait(1);
+        Setup("ButtonZGuest1", "ButtonZGuest2");
+        Host.Click("buttonParty", "PanelMultiplayer.OnParty");
+        PlayToPodium(ResultGame.WinPlayer1, ResultGame.Success, ResultGame.Success, ResultGame.Lose, ResultGame.WinPlayer2);
+        var rows = Multi.panelMultiGameScene.panelMultiInfoRound.listRankingAllPlayers;
+        Assert.Equal(new[] { "70", "65" }, rows.Take(2).Select(r => r.labPoints.text));
+    });
+
     /// <summary>The turns of the shortest party for 3 and 4 players, in the order of their setup files.</summary>
     [Theory]
     [InlineData(3, "VS1,2#SP3 CP2,3#SP1 VS1,3#SP2 CP1,2#SP3")]

@@ -70,10 +70,13 @@ public class StageTests
         Assert.False(Visible("ItemStage1"));
         Assert.Equal(60, PlayerPrefs.GetInt("ITEM_STAGE_0_2_CURRENTHAPPYNESS"));
         Assert.True(Visible("coinStagePrefab(Clone)"));
+        Assert.Contains("anim Happy2", Host.Run("look ItemStage2"));
 
         Host.Click("ItemStage2");
         Host.Wait(0.5f);
         Assert.Contains("labHappiness: 60", Host.Show());
+        // Emptied, it is drawn empty.
+        Assert.Contains("anim Happy0", Host.Run("look ItemStage2"));
         Assert.Equal(60, GameManager.Instance.playerDirector.totalHappinessEarned);
         Assert.Equal(0, PlayerPrefs.GetInt("ITEM_STAGE_0_2_CURRENTHAPPYNESS"));
         Assert.False(Visible("coinStagePrefab(Clone)"));

@@ -76,7 +76,16 @@ namespace UnityEngine
                 Debug.LogError("Coroutine " + methodName + " not found on " + name);
                 return null;
             }
-            return StartCoroutine((IEnumerator)m.Invoke(this, value == null ? null : new object[] { value }));
+            Coroutine co = StartCoroutine((IEnumerator)m.Invoke(this, value == null ? null : new object[] { value }));
+            if (co != null) co.method = methodName;
+            return co;
+        }
+
+        /// <summary>Stops the coroutines this script started by that name.</summary>
+        public void StopCoroutine(string methodName)
+        {
+            foreach (Coroutine co in FrameLoop.routines)
+                if (co.owner == this && co.method == methodName) co.done = true;
         }
 
         public void StopAllCoroutines()

@@ -24,6 +24,7 @@ namespace UnityEngine
         internal readonly MonoBehaviour owner;
         readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal bool done;
+        internal string method;
         object waiting;
         double resumeAt;
         int resumeFrame;
