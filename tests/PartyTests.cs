@@ -298,6 +298,16 @@ public class PartyTests
         Host.Wait(6);
         Assert.Equal(gems, PlayerPrefs.GetInt("PLAYER_GEMS"));
         Assert.Equal(happiness, PlayerPrefs.GetInt("PLAYER_HAPPINESS"));
+        // The next party's gift comes on its background again.
+        Host.Click("panelMultiEndParty/buttonHome", "PanelMultiEndParty.GoHome");
+        Host.Wait(2);
+        Setup("ButtonZGuest1", "ButtonZGuest2");
+        Host.Click("buttonParty", "PanelMultiplayer.OnParty");
+        PlayToPodium(ResultGame.Lose, ResultGame.Lose, ResultGame.Lose, ResultGame.Lose, ResultGame.Lose);
+        AdsManager.instance.loadedVideo = AdsManager.ResponseVideoRewards.Rewarded;
+        Host.Click("panelMultiEndParty/buttonVideo", "PanelMultiEndParty.ShowVideo");
+        Host.Wait(1);
+        Assert.Contains("color RGBA(1.000, 1.000, 1.000, 1.000)", Host.Run("look panelMultiEndParty/reward/background"));
     });
 
     /// <summary>Party2P0 is VS at level 1, CP at 2, SP1 and SP2 at 3, VS at 4; a win gives 10 + 10 x level,
