@@ -52,7 +52,7 @@ public static partial class Scenes
         // The costume share picture: a 64x64 frame with the costume's picture stamped at (16, 16).
         message.widgetCostumes.imageShareLocal = new Texture2D(64, 64) { name = "ShareCostumes" };
         message.widgetCostumes.posX = message.widgetCostumes.posY = 16;
-        // The popup's panels for these jobs: their titles and buttons.
+        // The popup's panels for the shop and the rating: their titles and buttons.
         Transform rate = message.listPanels[(int)PanelShowMessage.TypePanel.Rate].transform;
         Build.Add<UILabel>("labRate", rate).text = "Do you like the game? Rate us!";
         Build.Add<UISprite>("ButtonRate", rate);

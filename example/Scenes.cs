@@ -95,7 +95,7 @@ public static partial class Scenes
         Tutorial(menu, tutorial);
     }
 
-    // The parts of the scene each group of jobs reads, in Scenes.<Group>.cs.
+    // The parts of the scene each group of screens reads, in Scenes.<Group>.cs.
     static partial void RunParts(MenuDirector menu, GameDirector game);
     static partial void Party(MenuDirector menu, MultiGameDirector multi);
     static partial void Shop(MenuDirector menu);

@@ -135,7 +135,7 @@ public class AchievementItem : MonoBehaviour
                 labProgress.text = currentTargetPhase + "/" + amountTargetPhase1;
                 // Float division gives a fill between 0 and 1, e.g. 3 of 10 games gives 0.3; a
                 // zero target never gets here because any count passes the claim check above.
-                progress.value = (float)((float)currentTargetPhase / (float)amountTargetPhase1);
+                progress.value = (float)currentTargetPhase / amountTargetPhase1;
             }
             labAmountReward.text = amountRewardPhase1.ToString();
         }
@@ -154,7 +154,7 @@ public class AchievementItem : MonoBehaviour
                 buttonClaim.SetActive(false);
                 progress.gameObject.SetActive(true);
                 labProgress.text = currentTargetPhase + "/" + amountTargetPhase2;
-                progress.value = (float)((float)currentTargetPhase / (float)amountTargetPhase2);
+                progress.value = (float)currentTargetPhase / amountTargetPhase2;
             }
             labAmountReward.text = amountRewardPhase2.ToString();
         }
@@ -173,7 +173,7 @@ public class AchievementItem : MonoBehaviour
                 buttonClaim.SetActive(false);
                 progress.gameObject.SetActive(true);
                 labProgress.text = currentTargetPhase + "/" + amountTargetPhase3;
-                progress.value = (float)((float)currentTargetPhase / (float)amountTargetPhase3);
+                progress.value = (float)currentTargetPhase / amountTargetPhase3;
             }
             labAmountReward.text = amountRewardPhase3.ToString();
         }

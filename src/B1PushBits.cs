@@ -54,7 +54,7 @@ public class B1PushBits : MiniGameBase {
         Physics.gravity = new Vector3(0, 0f, 9);
 
         // Uses the display's height/width ratio, so 1920x1080 gives 1920 / 1080 * 20 ≈ 35.6.
-        float containerWidth = (float) Screen.currentResolution.height / (float) Screen.currentResolution.width * 20;
+        float containerWidth = (float) Screen.currentResolution.height / Screen.currentResolution.width * 20;
 
         floor.transform.localScale = new Vector3(containerWidth, 18, 1);
 

@@ -74,7 +74,7 @@ public class B1PushBitsMulti : MiniGameBase
         Physics.gravity = new Vector3(0, 0, 9f);
 
         // The floor is scaled with the screen aspect: 1080x1920 gives 1080/1920*20 = 11.25.
-        float height= (float)Screen.currentResolution.height / (float)Screen.currentResolution.width * 20;
+        float height= (float)Screen.currentResolution.height / Screen.currentResolution.width * 20;
         floor.transform.localScale = new Vector3(height, 18, 1);
 
         isP1Turn = true;

@@ -1,6 +1,6 @@
 /// <summary>
 /// Numbers and formulas of the game's economy and difficulty. The game gives none of them; these
-/// are the plainest values that keep every job working: rewards and difficulty steps every five
+/// are the plainest values that let every part of the game play: rewards and difficulty steps every five
 /// wins, costs rising by a fixed step.
 /// </summary>
 public static class BalanceManager {

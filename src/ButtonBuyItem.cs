@@ -286,7 +286,7 @@ public class ButtonBuyItem : MonoBehaviour {
 						// filled; the notification is set for the remaining hours.
 						System.DateTime tempDate = System.DateTime.Now.AddHours (-1);
 						PlayerPrefs.SetString ("ITEM_STAGE_" + currentElement.IDMain + "_" + currentElement.IDItem + "_INITTIME", tempDate.Ticks.ToString ());
-						GameManager.Instance.menuDirector.panelMainMenu.panelMainMenuButtons.stageScreen.SetItemNotification ((int)BalanceManager.maxHoursToFull - 1);
+						GameManager.Instance.menuDirector.panelMainMenu.panelMainMenuButtons.stageScreen.SetItemNotification (BalanceManager.maxHoursToFull - 1);
 					}
 					GameManager.Instance.stageDirector.currentStage.Setup ();
 					AnaliticsManager.ItemBought (currentElement.IDMain + currentElement.IDType + currentElement.IDItem, GameManager.Instance.playerDirector.totalHappinessSpent);

@@ -81,7 +81,7 @@ public class ItemStage : MonoBehaviour {
 	private void SetAnimationPercent(bool setAnimation){
 		// Maps the fill to stages 0 to 4, e.g. 60 of 120 is 50 percent and gives "Happy2"; a full
 		// item gives "Happy4".
-		float percentage = ( (float) amountToCollect / (float) maxAmount) * 100;
+		float percentage = ( (float) amountToCollect / maxAmount) * 100;
 		int lvl = Mathf.FloorToInt( percentage / 25);
 
 		// Forces stage 0 when maxAmount is 0, where the division gives no usable percentage.

@@ -1,4 +1,4 @@
-// Start-up and menu jobs (J01, J02, J03, J37, J38), driven from the host's scenes as a player would.
+// Start-up and the menus, driven from the host's scenes as a player would.
 using System;
 using System.Linq;
 using UnityEngine;

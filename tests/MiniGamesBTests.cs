@@ -1,4 +1,4 @@
-// Bit's minigames (M01 to M12), each started as the testing menu or the party starts it and played by the
+// Bit's minigames, each started as the testing menu or the party starts it and played by the
 // input its code takes to a win and to a loss; then the rules with branches they rest on.
 using System.Collections.Generic;
 using System.Linq;

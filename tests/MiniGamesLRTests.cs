@@ -1,4 +1,4 @@
-// The L and R minigames (M13-M23), started from the testing menu (single) or a debug party (coop, versus) and
+// The L and R minigames, started from the testing menu (single) or a debug party (coop, versus) and
 // played through the host to a win and to a loss. Physics is not simulated: the helpers below report the
 // triggers and collisions the engine would, from the objects' positions and their colliders' widths.
 using System;
@@ -44,7 +44,7 @@ public class MiniGamesLRTests
         b.SendMessage("OnTriggerEnter", a.GetComponent<Collider>(), SendMessageOptions.DontRequireReceiver);
     }
 
-    // M13 L1 Runner: swipes move the runner between three lanes; a box in its lane ends the run, and the run is
+    // L1 Runner: swipes move the runner between three lanes; a box in its lane ends the run, and the run is
     // won once the last of the level's twenty rows has passed, a pause on the way included.
     [Theory]
     [InlineData("dodge")]
@@ -99,7 +99,7 @@ public class MiniGamesLRTests
         Reported(ResultGame.Lose);
     }, play);
 
-    // M14 L2 Ski: holding a side of the screen steers; through every ring to the landing zone wins, a ring's
+    // L2 Ski: holding a side of the screen steers; through every ring to the landing zone wins, a ring's
     // outer collider loses (the skier keeps falling for 1.5 s and may cross more; the result is still one).
     // Level 5's five rings take about 17 s of its 20.
     [Theory]
@@ -133,7 +133,7 @@ public class MiniGamesLRTests
     }, play, level.ToString());
 
     /// <summary>A drag on a player's side of the court, the finger at x.</summary>
-    // M15 L8 Tennis, versus: each player drags their own player sideways; the ball bounces off a player in its way
+    // L8 Tennis, versus: each player drags their own player sideways; the ball bounces off a player in its way
     // and scores in the trigger behind the one who missed. Nobody missing until time is up is a loss for both.
     [Theory]
     [InlineData("miss")]
@@ -165,7 +165,7 @@ public class MiniGamesLRTests
         Reported(v[0] == "rally" ? ResultGame.Lose : p1Wins ? ResultGame.WinPlayer1 : ResultGame.WinPlayer2);
     }, play);
 
-    // M16 R2 ChargePhone, coop: the plug's shape, turn and place are set with the panel's buttons; matching the
+    // R2 ChargePhone, coop: the plug's shape, turn and place are set with the panel's buttons; matching the
     // socket in all three charges the phone. Time running out first is a loss.
     [Theory]
     [InlineData("fit")]
@@ -194,7 +194,7 @@ public class MiniGamesLRTests
         return scene.GetComponentsInChildren<Spine.Unity.SkeletonAnimation>().Count(m => m.skeleton.SkinName == skin);
     }
 
-    // M17 R3 HowMany: a crowd of red and blue minions and the question "More" or "Less" on both buttons; the red
+    // R3 HowMany: a crowd of red and blue minions and the question "More" or "Less" on both buttons; the red
     // or the blue button answers, and the first answer decides. Level 5 is 9 against 8.
     [Theory]
     [InlineData("right")]
@@ -217,7 +217,7 @@ public class MiniGamesLRTests
         Reported(v[0] == "right" ? ResultGame.Success : ResultGame.Lose);
     }, play);
 
-    // M18 R3 HowMany, versus: both players see the crowd and a row of three answers (a colour and a count); the
+    // R3 HowMany, versus: both players see the crowd and a row of three answers (a colour and a count); the
     // first tap decides: the true one wins for the tapper, a false one for the rival. No tap: a loss for both.
     [Theory]
     [InlineData("P1,right", ResultGame.WinPlayer1)]
@@ -242,7 +242,7 @@ public class MiniGamesLRTests
         Reported((ResultGame)Enum.Parse(typeof(ResultGame), v[2]));
     }, (play + "," + result).Split(','));
 
-    // M19 R5 ConnectWires: a line dragged from a left wire to the right wire of its colour connects the pair;
+    // R5 ConnectWires: a line dragged from a left wire to the right wire of its colour connects the pair;
     // all pairs (the level's number) win, another colour loses, and a line dropped on no wire is taken back.
     [Theory]
     [InlineData("match")]
@@ -280,7 +280,7 @@ public class MiniGamesLRTests
         return Deg(pointer.localEulerAngles.z - from - margin) <= Deg(to - from) - 2 * margin == inside;
     }
 
-    // M20 R6 UnlockSafe: the pointer and the arc turn opposite ways; one tap decides: inside the arc opens the
+    // R6 UnlockSafe: the pointer and the arc turn opposite ways; one tap decides: inside the arc opens the
     // safe, outside loses. Level 5's arc is 3% of the dial.
     [Theory]
     [InlineData("inside")]
@@ -295,7 +295,7 @@ public class MiniGamesLRTests
         Reported(v[0] == "inside" ? ResultGame.Success : ResultGame.Lose);
     }, play);
 
-    // M21 R6 UnlockSafe, coop: each lock slides in and turns; both players push once, and a lock counts when
+    // R6 UnlockSafe, coop: each lock slides in and turns; both players push once, and a lock counts when
     // both pushes were inside its arc. Three such locks win; a lock missed counts nothing, and time runs out.
     [Theory]
     [InlineData("inside")]
@@ -320,7 +320,7 @@ public class MiniGamesLRTests
         Reported(v[0] == "inside" ? ResultGame.Success : ResultGame.Lose);
     }, play);
 
-    // M22 R7 UnlockPhone: the pattern is shown for a moment, then one stroke over the dots is judged where it ends:
+    // R7 UnlockPhone: the pattern is shown for a moment, then one stroke over the dots is judged where it ends:
     // the pattern forwards or backwards opens the phone, any other loses (one carried on past its end too), and so
     // does time running out.
     [Theory]
@@ -358,7 +358,7 @@ public class MiniGamesLRTests
         Reported(v[0] == "forward" || v[0] == "backward" ? ResultGame.Success : ResultGame.Lose);
     }, play, level.ToString());
 
-    // M23 R8 Call: the number to dial is shown above the keypad; a key reports its digit on release. Every digit
+    // R8 Call: the number to dial is shown above the keypad; a key reports its digit on release. Every digit
     // in order wins; a wrong one turns that digit red and loses. Level 1 has the keys in order, level 2 reversed,
     // level 4 shuffled; levels 3 and 4 dial four digits.
     [Theory]

@@ -1,4 +1,4 @@
-// Party mode and player profiles (J08-J13), driven from the main menu as players would.
+// Party mode and player profiles, driven from the main menu as players would.
 using System;
 using System.IO;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Profile screen, menu avatars, achievements, leaderboards and the "something new" badges (J24-J28, J39),
+// Profile screen, menu avatars, achievements, leaderboards and the "something new" badges,
 // driven from the main menu as a player would.
 using System;
 using System.IO;

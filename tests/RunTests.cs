@@ -1,4 +1,4 @@
-// The single-player run, pause and their tutorials (J04 to J07), and the rules they rest on.
+// The single-player run, pause and their tutorials, and the rules they rest on.
 using UnityEngine;
 using Xunit;
 

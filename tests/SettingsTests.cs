@@ -1,4 +1,4 @@
-// Settings, language, Facebook, sharing and game services (J29-J36), driven from the main menu as a
+// Settings, language, Facebook, sharing and game services, driven from the main menu as a
 // player would; Facebook and the game services are signed out unless a test sets an account up.
 using System.Globalization;
 using System.IO;

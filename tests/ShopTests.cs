@@ -1,4 +1,4 @@
-// Gifts, the shop and the store (J14-J18), driven from the host's scenes as a player would.
+// Gifts, the shop and the store, driven from the host's scenes as a player would.
 using System;
 using System.IO;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Beach stage, characters, plane and album jobs (J19-J23), driven from the host's scenes as a player would,
+// Beach stage, characters, plane and album, driven from the host's scenes as a player would,
 // then the rules they rest on: happiness per hour and its cap, what unlocks a look, the plane's wait.
 using System;
 using System.Globalization;
